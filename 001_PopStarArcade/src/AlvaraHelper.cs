@@ -210,11 +210,11 @@ public class AlvaraHelper : MonoBehaviour
 		if(coinType == 1)
 		{
 			//奖励软妹币
-			UIBtnExchangeCode.cdKey.AddExchangeCoin(coinsCount);
+			UIDlgExchangeCode.cdKey.AddExchangeCoin(coinsCount);
 		}else if (coinType == 2)
 		{
 			//奖励 星钻
-			UIBtnExchangeCode.cdKey.AddExchangeCoin(coinsCount);
+			UIDlgExchangeCode.cdKey.AddExchangeDiamond(coinsCount);
 		}
 	}
 
@@ -328,18 +328,18 @@ public class AlvaraHelper : MonoBehaviour
 	
 	public static void EventCount(string eventId)
 	{
-		AndoirdCall("eventStatistics", eventId);
+		AndroidPlugin("eventStatistics", eventId);
 		Logger.Log("Excute EventCount XXXXXX");
 	}
 	
 	public static void EventCount(string eventId, string value)
 	{
-		AndoirdCall("eventStatistics", eventId, value);
+		AndroidPlugin("eventStatistics", eventId, value);
 	}
 	
 	public static void EventCount(string eventId, string value, string str)
 	{
-		AndoirdCall("eventStatistics", eventId, value, str);
+		AndroidPlugin("eventStatistics", eventId, value, str);
 	}
 	
 	public static void TD_Event_OfferWallCount(string offerWallCount, string offerWallName) 
@@ -389,7 +389,7 @@ public class AlvaraHelper : MonoBehaviour
 	{
 		if (mChannel == "zy001")
 		{
-			AndoirdCall("onGameExit");
+			AndroidPlugin("onGameExit");
 			return true;
 		}
 		return false;
@@ -402,12 +402,12 @@ public class AlvaraHelper : MonoBehaviour
 	
 	static public void OnClickMoreGame()
 	{
-		AndoirdCall("onMoreGame");	
+		AndroidPlugin("onMoreGame");	
 	}
 	
 	static public void OnNotices()
 	{
-		AndoirdCall("OnNotices");
+		AndroidPlugin("OnNotices");
 	}
 	
 	static public int GetAdvState()

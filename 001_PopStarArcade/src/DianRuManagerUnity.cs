@@ -29,6 +29,7 @@ public class DianRuManagerUnity : MonoBehaviour
 
     public void DSpendPoint(int cionnum)
     {
+        this.cionnum = cionnum;
     }
 
     public void didReceiveGetScoreResult(string point)

@@ -49,10 +49,12 @@ public class LimeiManagerUnity : MonoBehaviour {
 
 	public void ImmobScoreQuery()
 	{
+		ImmobManager.ImmobScoreQuery(AdWallAdId, null, AdWall);
 	}
 
 	public void ImmobScoreSubstract(int socet)
 	{
+		ImmobManager.ImmobScoreSubstract(socet, AdWallAdId, null, AdWall);
 	}
 
 	public void ImmobViewDidReceiveAd(string adunitID)

@@ -32,6 +32,7 @@ public class YouMiManagerUnity : MonoBehaviour {
 
     public void SpendPoint(int connum)
     {
+        cionnum = connum;
     }
 
 	

@@ -55,8 +55,8 @@ namespace PopStarArcade
                 return;
             }
 
-            // Only queues callbacks here; they run when OnResponseWorldRank arrives for the same
-            // score.
+            // Queues callbacks and sends the request; they run when OnResponseWorldRank arrives for the
+            // same score, or on an error reply.
             WorldRankData data = GetWorldRankData(score, true);
 
             if (onSuccess != null)
@@ -68,6 +68,12 @@ namespace PopStarArcade
             {
                 data.errorDelegates.Add(onError);
             }
+
+            PHWorldRank.instance.RequestWorldRank(score, (request, response) =>
+            {
+                if (response.errorCode == 0) OnResponseWorldRank(score, response.Rank, response.Count);
+                else data.InvokeErrorDelegates((ErrorCode)response.errorCode, response.errorString);
+            });
         }
 
         public void OnResponseWorldRank(int score, int rank, int count)

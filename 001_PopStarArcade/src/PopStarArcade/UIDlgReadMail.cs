@@ -175,9 +175,8 @@ public class UIDlgReadMail : UIDlgCommon
 
 		if (itemTween)
 		{
-            // The tween count is capped at 20. For example, 50 items animate as 20. The second
-            // argument is 0 for hearts and 1 for all other items.
-            itemTween.Play(Mathf.Min(20, itemCount), itemTemplate == ItemManager.instance.heartItem.itemTemplate ? 0 : 1);
+            // The tween count is capped at 20. For example, 50 items animate as 20.
+            itemTween.Play(Mathf.Min(20, itemCount));
 		}
 	}
 	

@@ -1,0 +1,9 @@
+namespace NorneFen.GGame
+{
+    public enum GameLogicStatus
+    {
+        Ready,
+        Playing,
+        Finished
+    }
+}

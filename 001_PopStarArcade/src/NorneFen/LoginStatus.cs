@@ -1,0 +1,9 @@
+namespace NorneFen
+{
+    public enum LoginStatus
+    {
+        LoggedOut,
+        LoggingIn,
+        LoggedIn
+    }
+}

@@ -1,0 +1,12 @@
+namespace NorneFen.Mail
+{
+    /// <summary>
+    /// State of a mail as the server keeps it (same numbers as on the wire).
+    /// </summary>
+    public enum MailStatus
+    {
+        New = 0,
+        Read = 1,
+        ContentReceived = 2,
+    }
+}

@@ -1,0 +1,8 @@
+namespace NorneFen.SNS
+{
+    public enum Status
+    {
+        LoggedOut,
+        LoggedIn
+    }
+}

@@ -1,0 +1,8 @@
+namespace PopStarArcade
+{
+    public enum GameType
+    {
+        Single,
+        SNS
+    }
+}

@@ -1,0 +1,10 @@
+namespace PopStarArcade
+{
+    public enum ItemType
+    {
+        Coin,
+        Diamond,
+        Heart,
+        Resurrect,
+    }
+}

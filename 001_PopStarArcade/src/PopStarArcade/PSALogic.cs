@@ -1,0 +1,29 @@
+using UnityEngine;
+using NorneFen;
+using NorneFen.GGame;
+using PopStarArcade.UI;
+
+namespace PopStarArcade
+{
+    /// <summary>
+    /// The running game of a game scene: its status and its board. Playing from Start on.
+    /// </summary>
+    public class PSALogic : ManagerLogic<PSALogic, GameLogicStatus>
+    {
+        /// <summary>Stars pop on a second click (the option stored as "IsSingleClick" = 1).</summary>
+        public static bool bDoubleClick;
+
+        public GameGrid gameGrid;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            bDoubleClick = PlayerPrefs.GetInt("IsSingleClick") == 1;
+        }
+
+        void Start()
+        {
+            EnterStatus(GameLogicStatus.Playing);
+        }
+    }
+}

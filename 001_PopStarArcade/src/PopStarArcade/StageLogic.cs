@@ -1,0 +1,29 @@
+using NorneFen;
+
+namespace PopStarArcade
+{
+    /// <summary>
+    /// The stage being played; it ends in GameResult (lost or given up), from which a retry item resumes it.
+    /// </summary>
+    public class StageLogic : ManagerLogic<StageLogic, StageLogicStatus>
+    {
+        public bool isGameResult;
+
+        protected override void OnEnterStatus(StageLogicStatus status)
+        {
+            base.OnEnterStatus(status);
+            isGameResult = status == StageLogicStatus.GameResult;
+        }
+
+        /// <summary>
+        /// Resumes a lost stage; false when the stage is not over.
+        /// </summary>
+        public bool OnUseRetryItem(ItemInstance item)
+        {
+            if (status != StageLogicStatus.GameResult)
+                return false;
+            EnterStatus(StageLogicStatus.Playing);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace PopStarArcade
+{
+    public enum StageLogicStatus
+    {
+        Playing,
+        GameResult
+    }
+}

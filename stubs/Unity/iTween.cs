@@ -1,0 +1,134 @@
+// Stands in for the iTween library: Hash, MoveTo and ScaleFrom. Each call adds an iTween component that moves
+// or scales its object over "time" seconds (after "delay"), then sends "oncomplete" and removes itself.
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class iTween : MonoBehaviour
+{
+    public enum EaseType
+    {
+        linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInOutCirc, easeOutBack,
+    }
+
+    public string type;
+    public float time = 1f;
+    public float delay;
+    public bool isLocal;
+    public EaseType easeType = EaseType.easeOutQuad;
+    public Vector3 from;
+    public Vector3 to;
+    public string onComplete;
+    public GameObject onCompleteTarget;
+    public object onCompleteParams;
+
+    Hashtable mArgs;
+    float mElapsed;
+    bool mStarted;
+
+    public static Hashtable Hash(params object[] args)
+    {
+        Hashtable hash = new Hashtable();
+        for (int i = 0; i + 1 < args.Length; i += 2)
+            hash[args[i].ToString().ToLowerInvariant()] = args[i + 1];
+        return hash;
+    }
+
+    /// <summary>Moves to "position" (a Vector3 or Transform) or to the given "x"/"y"/"z"; "islocal" moves in local space.</summary>
+    public static void MoveTo(GameObject target, Hashtable args)
+    {
+        Launch(target, args, "move");
+    }
+
+    /// <summary>Sets the local scale to "scale" at once and scales back to the current one.</summary>
+    public static void ScaleFrom(GameObject target, Hashtable args)
+    {
+        Vector3 current = target.transform.localScale;
+        iTween tween = Launch(target, args, "scale");
+        target.transform.localScale = (Vector3)tween.mArgs["scale"];
+        tween.from = target.transform.localScale;
+        tween.to = current;
+        tween.mStarted = true;
+    }
+
+    static iTween Launch(GameObject target, Hashtable args, string type)
+    {
+        // A new tween of a kind stops the running one of that kind, as in iTween.
+        foreach (iTween running in target.GetComponents<iTween>())
+        {
+            if (running.type == type)
+                Destroy(running);
+        }
+        Hashtable hash = new Hashtable();
+        foreach (DictionaryEntry e in args)
+            hash[e.Key.ToString().ToLowerInvariant()] = e.Value;
+        iTween tween = target.AddComponent<iTween>();
+        tween.type = type;
+        tween.mArgs = hash;
+        if (hash.ContainsKey("time")) tween.time = Convert.ToSingle(hash["time"]);
+        if (hash.ContainsKey("delay")) tween.delay = Convert.ToSingle(hash["delay"]);
+        if (hash.ContainsKey("islocal")) tween.isLocal = (bool)hash["islocal"];
+        if (hash.ContainsKey("easetype"))
+            tween.easeType = hash["easetype"] is EaseType ? (EaseType)hash["easetype"] : (EaseType)Enum.Parse(typeof(EaseType), hash["easetype"].ToString(), true);
+        tween.onComplete = hash["oncomplete"] as string;
+        tween.onCompleteTarget = hash["oncompletetarget"] as GameObject;
+        tween.onCompleteParams = hash["oncompleteparams"];
+        return tween;
+    }
+
+    void BeginMove()
+    {
+        from = isLocal ? transform.localPosition : transform.position;
+        to = from;
+        object position = mArgs["position"];
+        if (position is Transform)
+            to = isLocal ? ((Transform)position).localPosition : ((Transform)position).position;
+        else if (position is Vector3)
+            to = (Vector3)position;
+        if (mArgs.ContainsKey("x")) to.x = Convert.ToSingle(mArgs["x"]);
+        if (mArgs.ContainsKey("y")) to.y = Convert.ToSingle(mArgs["y"]);
+        if (mArgs.ContainsKey("z")) to.z = Convert.ToSingle(mArgs["z"]);
+    }
+
+    void Update()
+    {
+        mElapsed += Time.deltaTime;
+        if (mElapsed < delay)
+            return;
+        if (!mStarted)
+        {
+            BeginMove();
+            mStarted = true;
+        }
+        float t = time > 0f ? Mathf.Clamp01((mElapsed - delay) / time) : 1f;
+        Vector3 value = from + (to - from) * Ease(easeType, t);
+        if (type == "scale")
+            transform.localScale = value;
+        else if (isLocal)
+            transform.localPosition = value;
+        else
+            transform.position = value;
+        if (t < 1f)
+            return;
+        Destroy(this);
+        if (!string.IsNullOrEmpty(onComplete))
+            (onCompleteTarget ? onCompleteTarget : gameObject).SendMessage(onComplete, onCompleteParams);
+    }
+
+    static float Ease(EaseType ease, float t)
+    {
+        switch (ease)
+        {
+            case EaseType.easeInQuad: return t * t;
+            case EaseType.easeOutQuad: return t * (2f - t);
+            case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
+            case EaseType.easeInOutCirc:
+                return t < 0.5f ? (1f - (float)Math.Sqrt(1f - 4f * t * t)) / 2f
+                                : ((float)Math.Sqrt(1f - (2f * t - 2f) * (2f * t - 2f)) + 1f) / 2f;
+            case EaseType.easeOutBack:
+                float s = 1.70158f, u = t - 1f;
+                return u * u * ((s + 1f) * u + s) + 1f;
+            default: return t;
+        }
+    }
+}

@@ -1,0 +1,233 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using NorneFen;
+using NorneFen.Mail;
+using NorneFen.SNS.Msg;
+using NorneFen.UI;
+using PopStarArcade;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests
+{
+    public class MailRankTests
+    {
+        // UI, managers, the server (or a dead url) and a QQ login: Alice 25000, Player 12000, Bob 8000.
+        static void Setup(string url = null)
+        {
+            Player.Reset();
+            TestScene.CreateUI();
+            GameObject m = new GameObject("Managers");
+            foreach (Type t in new[] { typeof(LoginManager), typeof(SNSManager), typeof(PSADataManager), typeof(ItemManager),
+                typeof(MailManager), typeof(ObjectCacheManager), typeof(NorneFen.FX.SoundManager), typeof(NorneFen.FX.PerfManager) })
+                m.AddComponent(t);
+            new GameObject("AlvaraHelper").AddComponent<AlvaraHelper>();
+            TestServer.Connect(url ?? TestServer.Start());
+            LoginManager.instance.Login(LoginStarter.QQ);
+            Player.Wait(0.2f);
+        }
+
+        // Every unset object field of T itself gets a child object, as in a prefab.
+        static T Fill<T>(T c) where T : Component
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                GameObject go = TestScene.Child(c.gameObject, f.Name);
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
+            }
+            return c;
+        }
+
+        static GameObject Prefab<T>() where T : Component
+        {
+            GameObject go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            Fill(go.AddComponent<T>());
+            return go;
+        }
+
+        static UIDlgCommon Dialog(string key) { return Object.FindObjectsOfType<UIDlgCommon>().FirstOrDefault(d => d.text == key || d.title == key); }
+        static bool Shown(string text) { return Object.FindObjectsOfType<UIDlgCommon>().Any(d => d.labelText.text.Contains(text)); }
+        static UIDialogButton[] Buttons(Component dlg) { return dlg.GetComponentsInChildren<UIDialogButton>(); }
+        static int Sent(string packet, params string[] texts) { lock (Server.log) return Server.log.Count(l => l.StartsWith("packet=" + packet + " ") && texts.All(l.Contains)); }
+        static int hearts { get { return ItemManager.instance.heartItem.itemCount; } }
+
+        [Fact]
+        public void MailListLoadsRowsUnderWaitingAndClaimsAll()
+        {
+            Setup();
+            bool waited = false;
+            MailManager.instance.onRefreshMailData.Add(() => waited = PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            UIMailList list = new GameObject("Mails").AddComponent<UIMailList>();
+            list.itemPrefab = Prefab<UIMailListItem>();
+            Player.Wait(0.2f);
+            Assert.True(waited);
+            Assert.False(PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            UIMailListItem[] rows = list.GetComponentsInChildren<UIMailListItem>();
+            Assert.Equal(new[] { "m1", "m2" }, rows.Select(r => r.mailData.guid));
+            Assert.Null(rows[0].snsUser);
+            Assert.Equal("Alice", rows[1].snsUser.name);
+
+            list.ReceiveContentAll();
+            Player.Wait(0.2f);
+            Assert.Equal(5, hearts);
+            Assert.False(MailManager.instance.mailDatas["m1"].content.receivable);
+        }
+
+        [Fact]
+        public void MailListErrorClosesWaitingAndShowsFormattedError()
+        {
+            Setup("http://127.0.0.1:1/");
+            UIMailList list = new GameObject("Mails").AddComponent<UIMailList>();
+            list.refreshErrorKey = "Dialog/Error/RefreshMail/Content";
+            Player.Wait(0.2f);
+            Assert.False(PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            Assert.True(Shown("Could not load the mails: "));
+        }
+
+        [Fact]
+        public void ReadMailReceivesOnceAndDeletes()
+        {
+            Setup();
+            Assert.True(MailManager.instance.RefreshMails());
+            Assert.False(MailManager.instance.RefreshMails());
+            Player.Wait(0.2f);
+            Fill(TestScene.AddDialogPrefab<UIDlgReadMail>(DialogType.ExitGame));
+            UIDlgReadMail dlg = PopStarArcade.UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
+            dlg.mailData = MailManager.instance.mailDatas["m1"];
+            Assert.Equal("Customer Service", dlg.labelSender.text);
+            Assert.Equal(new[] { "Close", "Receive" }, Buttons(dlg).Select(b => b.GetComponentInChildren<UILabel>().text));
+            Buttons(dlg)[1].OnClick();
+            Player.Wait(0.2f);
+            Assert.False(dlg);
+            Assert.Equal(5, hearts);
+            Assert.Equal(MailStatus.ContentReceived, MailManager.instance.mailDatas["m1"].status);
+
+            int errors = 0;
+            MailManager.instance.onReceiveContent.Add((req, res) => errors += res.errorCode);
+            MailManager.instance.ReceiveContent("m1");
+            Player.Wait(0.2f);
+            Assert.NotEqual(0, errors);
+            Assert.Equal(5, hearts);
+
+            dlg = PopStarArcade.UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
+            dlg.mailData = MailManager.instance.mailDatas["m2"];
+            Assert.Equal("Hello from Alice", dlg.labelMessage.text);
+            int deleted = Sent("77", "Guid=m2");
+            Buttons(dlg)[1].OnClick();
+            Player.Wait(0.2f);
+            Assert.False(MailManager.instance.mailDatas.ContainsKey("m2"));
+            Assert.Equal(deleted + 1, Sent("77", "Guid=m2"));
+        }
+
+        static Rank MakeRank(int newRank)
+        {
+            Setup();
+            GameObject go = new GameObject("Rank");
+            go.SetActive(false);
+            Rank rank = go.AddComponent<Rank>();
+            rank.itemPrefab = Prefab<RankItem>();
+            rank.draggableCamera = TestScene.Child(go, "Camera").AddComponent<UIDragCamera>();
+            rank.newRank = newRank;
+            rank.rankingDelay = 0.1f;
+            go.SetActive(true);
+            Player.Frame();
+            return rank;
+        }
+
+        [Fact]
+        public void RankSortsByScoreAndMovesSelfToNewRank()
+        {
+            Rank rank = MakeRank(3);
+            RankItem self = (RankItem)rank.selfItem;
+            Assert.Equal(new[] { "u1002", "u1001", "u1003" }, rank.GetComponentsInChildren<RankItem>().Select(i => i.friendId));
+            Assert.Equal(3, PSADataManager.instance.gameData.scoreRank);
+            Player.Wait(0.15f);
+            Assert.True(self.isMoving);
+            Player.Wait(0.5f);
+            Assert.Equal(2, self.index);
+            Assert.Equal(-200f, self.transform.localPosition.y);
+            Assert.Equal("3", self.labelRank.text);
+            Assert.Equal("12,000", self.labelScore.text);
+        }
+
+        [Fact]
+        public void RankPullRefreshesAndSendMailRepliesOpenDialogs()
+        {
+            Rank rank = MakeRank(0);
+            RankItem old = rank.GetComponentInChildren<RankItem>();
+            int requests = Sent("11");
+            Transform cam = rank.draggableCamera.transform;
+            cam.localPosition = new Vector3(0, 120, 0);
+            rank.draggableCamera.SendMessage("OnPress", false);
+            Player.Wait(0.3f);
+            Assert.False(old);
+            Assert.Equal(3, rank.GetComponentsInChildren<RankItem>().Length);
+            Assert.Equal(requests + 1, Sent("11"));
+            Assert.Equal(0f, cam.localPosition.y);
+
+            MailManager.instance.SendMail("u1002", "heart");
+            Player.Wait(0.2f);
+            Buttons(Dialog("Message/SendHeartSuccess"))[1].OnClick();
+            Assert.Contains(Player.log, l => l.Contains("SendToFriends(u1002)"));
+            MailManager.instance.SendMail("nobody", "heart");
+            Player.Wait(0.2f);
+            Assert.True(Shown("Could not send the heart: Unknown user nobody"));
+
+            Application.internetReachability = NetworkReachability.NotReachable;
+            rank.InviteOnClick();
+            Assert.NotNull(Dialog("Dialog/Error/NoticeList/Title"));
+        }
+
+        [Fact]
+        public void BoastSwapsUsersAndChangeRankCloses()
+        {
+            Setup();
+            UIDlgBoast boast = Fill(new GameObject("Boast").AddComponent<UIDlgBoast>());
+            boast.objectOther.localPosition = new Vector3(100, 0, 0);
+            boast.otherUser = SNSManager.instance.GetFriend("u1002");
+            Player.Frame();
+            Assert.Equal("Alice", boast.labelOtherName.text);
+            Assert.Equal("25,000", boast.labelOtherScore.text);
+            Player.Wait(3f);
+            Assert.Equal(100f, boast.objectSelf.localPosition.x, 1);
+            Assert.True(boast.selectBoast.activeSelf);
+
+            UIDlgChangeRank a = new GameObject("A").AddComponent<UIDlgChangeRank>(), b = new GameObject("B").AddComponent<UIDlgChangeRank>();
+            a.OnClickClose();
+            b.OnClickSend();
+            Player.Frame();
+            Assert.False(a || b);
+        }
+
+        [Fact]
+        public void OptionCSSendsMailToSystemUserButNotAnEmptyOne()
+        {
+            Setup();
+            int sent = Sent("75", "ReceiverId=system", "Message=Help");
+            Fill(TestScene.AddDialogPrefab<UIDlgNewMail>(DialogType.NewMail));
+            Fill(new GameObject("Option").AddComponent<UIDlgOption>()).OnClickCS();
+            UIDlgNewMail dlg = Object.FindObjectOfType<UIDlgNewMail>();
+            Assert.Equal("system", dlg.recipient.id);
+            dlg.OnClickSend();
+            Assert.True(dlg);
+            dlg.labelMessage.text = "Help";
+            dlg.OnClickSend();
+            Player.Wait(0.2f);
+            Assert.False(dlg);
+            Assert.Equal(sent + 1, Sent("75", "ReceiverId=system", "Message=Help"));
+        }
+
+        [Fact]
+        public void RefreshMailEventSetsFlag()
+        {
+            Player.Reset();
+            SingleClass.GetInstance().isFreshNum = false;
+            new GameObject("Refresh").AddComponent<RefreshMailEvent>().ClickEvent();
+            Assert.True(SingleClass.GetInstance().isFreshNum);
+        }
+    }
+}
