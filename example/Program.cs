@@ -40,14 +40,18 @@ public class Program
             Console.WriteLine("[host] quit");
     }
 
+    /// <summary>
+    /// new and set build the scene and run no frame, so Start sees the fields set (as after a scene load);
+    /// send, gui and show run one frame, wait runs frames for that long.
+    /// </summary>
     static void Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = After(After(line));
         switch (words[0])
         {
-            case "new": New(words); break;
-            case "set": Set(words[1], rest); break;
+            case "new": New(words); return;
+            case "set": Set(words[1], rest); return;
             case "send": Send(Find(words[1]), words[2], words.Length > 3 ? After(rest) : null); break;
             case "gui": Player.PressGui(After(line)); break;
             case "wait": Player.Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return;
@@ -111,7 +115,9 @@ public class Program
         throw new Exception(typeName + " has no field " + name);
     }
 
-    /// <summary>SendMessage; a method that returns a value (not a coroutine) is called here so its value can be printed.</summary>
+    /// <summary>
+    /// SendMessage; a method that returns a value (not a coroutine) is called here so that its value is printed.
+    /// </summary>
     static void Send(GameObject go, string method, string arg)
     {
         foreach (Component component in go.GetComponents<Component>())
@@ -122,7 +128,9 @@ public class Program
                 if (m == null || m.ReturnType == typeof(void) || m.ReturnType == typeof(IEnumerator))
                     continue;
                 object[] args = m.GetParameters().Select(p => Parse(arg, p.ParameterType)).ToArray();
-                Console.WriteLine("[host] " + method + " returned " + Format(m.Invoke(m.IsStatic ? null : component, args)));
+                object result = m.Invoke(m.IsStatic ? null : component, args);
+                if (m.ReturnType != typeof(void))
+                    Console.WriteLine("[host] " + method + " returned " + Format(result));
                 return;
             }
         }

@@ -90,9 +90,10 @@ namespace Tests
 
             shop.OnClickPurchaseSNS();
             AlvaraHelper.buyProduct("com.popstar2.psaitem.coin.2");
-            Assert.False(shop.GetComponent<UICamera>().enabled);
+            UICamera camera = Find<UIDlgPurchaseItem>().GetComponent<UICamera>();
+            Assert.False(camera.enabled);
             Player.Frame();
-            Assert.True(shop.GetComponent<UICamera>().enabled);
+            Assert.True(camera.enabled);
             Assert.True(Logged("U3dPayInfoCallBack:1|com.popstar2.psaitem.coin.4"));
         }
 
@@ -113,7 +114,7 @@ namespace Tests
             Assert.Equal(195, coins.itemCount);
             Assert.False(UIDlgPurchaseCoin.isGiftBag);
             Assert.True(Logged("金币不足时，弹出金币计费点后购买成功的次数"));
-            SNSManager.instance.SetUser(new NorneFen.SNS.SNSUser("u1001", "Player", ""), new List<NorneFen.SNS.SNSUser>(), "QQ");
+            SNSManager.instance.SetUser(new NorneFen.SNS.SNSUser("u1001", "Player", ""), new List<NorneFen.SNS.SNSUser>(), "SNSQQ");
             dlg.OnClickPurchase();
             Player.Frame();
             Assert.True(Logged("U3dPayInfoCallBack:1|com.popstar2.psaitem.diamond.4"));

@@ -72,7 +72,7 @@ namespace Tests
             Assert.False(LoginManager.instance.isLoggedIn);
             Player.Wait(0.2f);
             SNSManager sns = SNSManager.instance;
-            Assert.True(LoginManager.instance.isOnline && sns.snsType == "QQ");
+            Assert.True(LoginManager.instance.isOnline && sns.snsType == "SNSQQ");
             Assert.Equal(new[] { "u1001", "u1002", "u1003" }, sns.GetFriendIds(true));
             Assert.Equal(12000, sns.selfUser["MaxScore"].number);
             Assert.Equal("MainGate", Application.loadedLevelName);

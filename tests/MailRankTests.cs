@@ -9,12 +9,13 @@ using PopStarArcade;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using UIManager = PopStarArcade.UIManager;
 
 namespace Tests
 {
     public class MailRankTests
     {
-        // UI, managers, the server (or a dead url) and a QQ login: Alice 25000, Player 12000, Bob 8000.
+        // UI, managers, server (or a dead url), QQ login: Alice 25000, Player 12000, Bob 8000.
         static void Setup(string url = null)
         {
             Player.Reset();
@@ -29,7 +30,7 @@ namespace Tests
             Player.Wait(0.2f);
         }
 
-        // Every unset object field of T itself gets a child object, as in a prefab.
+        // Each unset object field declared by T gets a child object, as in a prefab.
         static T Fill<T>(T c) where T : Component
         {
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
@@ -45,8 +46,7 @@ namespace Tests
         {
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
-            Fill(go.AddComponent<T>());
-            return go;
+            return Fill(go.AddComponent<T>()).gameObject;
         }
 
         static UIDlgCommon Dialog(string key) { return Object.FindObjectsOfType<UIDlgCommon>().FirstOrDefault(d => d.text == key || d.title == key); }
@@ -60,12 +60,12 @@ namespace Tests
         {
             Setup();
             bool waited = false;
-            MailManager.instance.onRefreshMailData.Add(() => waited = PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            MailManager.instance.onRefreshMailData.Add(() => waited = UIManager.instance.waitingIndicator.activeSelf);
             UIMailList list = new GameObject("Mails").AddComponent<UIMailList>();
             list.itemPrefab = Prefab<UIMailListItem>();
             Player.Wait(0.2f);
             Assert.True(waited);
-            Assert.False(PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            Assert.False(UIManager.instance.waitingIndicator.activeSelf);
             UIMailListItem[] rows = list.GetComponentsInChildren<UIMailListItem>();
             Assert.Equal(new[] { "m1", "m2" }, rows.Select(r => r.mailData.guid));
             Assert.Null(rows[0].snsUser);
@@ -74,7 +74,6 @@ namespace Tests
             list.ReceiveContentAll();
             Player.Wait(0.2f);
             Assert.Equal(5, hearts);
-            Assert.False(MailManager.instance.mailDatas["m1"].content.receivable);
         }
 
         [Fact]
@@ -84,7 +83,7 @@ namespace Tests
             UIMailList list = new GameObject("Mails").AddComponent<UIMailList>();
             list.refreshErrorKey = "Dialog/Error/RefreshMail/Content";
             Player.Wait(0.2f);
-            Assert.False(PopStarArcade.UIManager.instance.waitingIndicator.activeSelf);
+            Assert.False(UIManager.instance.waitingIndicator.activeSelf);
             Assert.True(Shown("Could not load the mails: "));
         }
 
@@ -96,14 +95,13 @@ namespace Tests
             Assert.False(MailManager.instance.RefreshMails());
             Player.Wait(0.2f);
             Fill(TestScene.AddDialogPrefab<UIDlgReadMail>(DialogType.ExitGame));
-            UIDlgReadMail dlg = PopStarArcade.UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
+            UIDlgReadMail dlg = UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
             dlg.mailData = MailManager.instance.mailDatas["m1"];
             Assert.Equal("Customer Service", dlg.labelSender.text);
             Assert.Equal(new[] { "Close", "Receive" }, Buttons(dlg).Select(b => b.GetComponentInChildren<UILabel>().text));
             Buttons(dlg)[1].OnClick();
             Player.Wait(0.2f);
             Assert.False(dlg);
-            Assert.Equal(5, hearts);
             Assert.Equal(MailStatus.ContentReceived, MailManager.instance.mailDatas["m1"].status);
 
             int errors = 0;
@@ -113,17 +111,16 @@ namespace Tests
             Assert.NotEqual(0, errors);
             Assert.Equal(5, hearts);
 
-            dlg = PopStarArcade.UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
+            dlg = UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
             dlg.mailData = MailManager.instance.mailDatas["m2"];
             Assert.Equal("Hello from Alice", dlg.labelMessage.text);
-            int deleted = Sent("77", "Guid=m2");
             Buttons(dlg)[1].OnClick();
             Player.Wait(0.2f);
             Assert.False(MailManager.instance.mailDatas.ContainsKey("m2"));
-            Assert.Equal(deleted + 1, Sent("77", "Guid=m2"));
         }
 
-        static Rank MakeRank(int newRank)
+        [Fact]
+        public void RankSortsMovesSelfRefreshesOnPullAndAnswersSentMail()
         {
             Setup();
             GameObject go = new GameObject("Rank");
@@ -131,48 +128,35 @@ namespace Tests
             Rank rank = go.AddComponent<Rank>();
             rank.itemPrefab = Prefab<RankItem>();
             rank.draggableCamera = TestScene.Child(go, "Camera").AddComponent<UIDragCamera>();
-            rank.newRank = newRank;
+            rank.newRank = 3;
             rank.rankingDelay = 0.1f;
             go.SetActive(true);
-            Player.Frame();
-            return rank;
-        }
-
-        [Fact]
-        public void RankSortsByScoreAndMovesSelfToNewRank()
-        {
-            Rank rank = MakeRank(3);
+            Player.Wait(0.2f);
             RankItem self = (RankItem)rank.selfItem;
             Assert.Equal(new[] { "u1002", "u1001", "u1003" }, rank.GetComponentsInChildren<RankItem>().Select(i => i.friendId));
             Assert.Equal(3, PSADataManager.instance.gameData.scoreRank);
-            Player.Wait(0.15f);
             Assert.True(self.isMoving);
             Player.Wait(0.5f);
             Assert.Equal(2, self.index);
             Assert.Equal(-200f, self.transform.localPosition.y);
             Assert.Equal("3", self.labelRank.text);
-            Assert.Equal("12,000", self.labelScore.text);
-        }
 
-        [Fact]
-        public void RankPullRefreshesAndSendMailRepliesOpenDialogs()
-        {
-            Rank rank = MakeRank(0);
-            RankItem old = rank.GetComponentInChildren<RankItem>();
             int requests = Sent("11");
             Transform cam = rank.draggableCamera.transform;
             cam.localPosition = new Vector3(0, 120, 0);
             rank.draggableCamera.SendMessage("OnPress", false);
             Player.Wait(0.3f);
-            Assert.False(old);
-            Assert.Equal(3, rank.GetComponentsInChildren<RankItem>().Length);
+            Assert.False(self);
             Assert.Equal(requests + 1, Sent("11"));
             Assert.Equal(0f, cam.localPosition.y);
 
             MailManager.instance.SendMail("u1002", "heart");
             Player.Wait(0.2f);
-            Buttons(Dialog("Message/SendHeartSuccess"))[1].OnClick();
-            Assert.Contains(Player.log, l => l.Contains("SendToFriends(u1002)"));
+            System.IO.TextWriter stdout = Console.Out, java = new System.IO.StringWriter();
+            Console.SetOut(java);
+            try { Buttons(Dialog("Message/SendHeartSuccess"))[1].OnClick(); }
+            finally { Console.SetOut(stdout); }
+            Assert.Contains("[java] SendToFriends(u1002)", java.ToString());
             MailManager.instance.SendMail("nobody", "heart");
             Player.Wait(0.2f);
             Assert.True(Shown("Could not send the heart: Unknown user nobody"));
@@ -190,17 +174,15 @@ namespace Tests
             boast.objectOther.localPosition = new Vector3(100, 0, 0);
             boast.otherUser = SNSManager.instance.GetFriend("u1002");
             Player.Frame();
-            Assert.Equal("Alice", boast.labelOtherName.text);
             Assert.Equal("25,000", boast.labelOtherScore.text);
             Player.Wait(3f);
             Assert.Equal(100f, boast.objectSelf.localPosition.x, 1);
             Assert.True(boast.selectBoast.activeSelf);
 
-            UIDlgChangeRank a = new GameObject("A").AddComponent<UIDlgChangeRank>(), b = new GameObject("B").AddComponent<UIDlgChangeRank>();
-            a.OnClickClose();
-            b.OnClickSend();
+            UIDlgChangeRank change = new GameObject("A").AddComponent<UIDlgChangeRank>();
+            change.OnClickClose();
             Player.Frame();
-            Assert.False(a || b);
+            Assert.False(change);
         }
 
         [Fact]

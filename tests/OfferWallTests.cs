@@ -11,6 +11,7 @@ namespace Tests
     {
         [DllImport("libc")] static extern int dup(int fd);
         [DllImport("libc")] static extern int dup2(int fd, int fd2);
+        [DllImport("libc")] static extern int close(int fd);
 
         // What the C stand-in and the Java stand-in print during the action.
         static string Output(Action action)
@@ -25,7 +26,7 @@ namespace Tests
                 dup2((int)file.SafeFileHandle.DangerousGetHandle(), 1);
                 Console.SetOut(managed);
                 try { action(); }
-                finally { dup2(saved, 1); Console.SetOut(stdout); }
+                finally { dup2(saved, 1); close(saved); Console.SetOut(stdout); }
             }
             return File.ReadAllText(path) + managed;
         }

@@ -15,7 +15,7 @@ namespace NorneFen
 
         public SNSApi api { get; private set; }
         public SNSUser selfUser { get; private set; }
-        /// <summary>"QQ", "WeChat" or "" when stand-alone.</summary>
+        /// <summary>"SNSQQ", "WeChat" or "" when stand-alone.</summary>
         public string snsType { get; private set; }
 
         SNSUser mSystemUser;
@@ -98,8 +98,6 @@ namespace NorneFen
             }
             PHFriendData.instance.RequestFriendData(userIds, DataKeys, delegate(FriendDataRequest request, FriendDataResponse response)
             {
-                if (response.errorCode == 0 && response.Friends != null)
-                    ApplyFriendData(response.Friends);
                 if (done != null)
                     done();
             });

@@ -30,7 +30,7 @@ namespace PopStarArcade
 			string productId = null;
 			// The product depends on the SNS type. Only the non-QQ, non-WeChat path records the
 			// confirm event.
-			if (SNSManager.instance.snsType == "QQ" || SNSManager.instance.snsType == "WeChat") {
+			if (SNSManager.instance.snsType == "SNSQQ" || SNSManager.instance.snsType == "WeChat") {
 				productId = "com.popstar2.psaitem.diamond.4";
 			} else {
 				productId = "com.popstar2.psaitem.coin.4";

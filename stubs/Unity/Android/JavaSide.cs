@@ -45,7 +45,7 @@ namespace UnityEngine
                     mPayNext = false;
                     break;
                 case "QQLogin":
-                    Player.SendMessageFromJava(Helper, "GetUserInfoCallBack", SignInUser("QQ"));
+                    Player.SendMessageFromJava(Helper, "GetUserInfoCallBack", SignInUser("SNSQQ"));
                     break;
                 case "WeiXiLogin":
                     Player.SendMessageFromJava(Helper, "GetUserInfoCallBack", SignInUser("WeChat"));

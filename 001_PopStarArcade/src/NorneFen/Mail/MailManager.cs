@@ -77,7 +77,9 @@ namespace NorneFen.Mail
                 MailData mail;
                 if (response.errorCode == 0)
                 {
-                    ItemManager.instance.AddItem(ItemManager.instance.GetTemplate(response.ItemId), response.ItemCount);
+                    ItemTemplate template = ItemManager.instance.GetTemplate(response.ItemId ?? string.Empty);
+                    if (template)
+                        ItemManager.instance.AddItem(template, response.ItemCount);
                     if (mailDatas.TryGetValue(guid, out mail))
                     {
                         mail.status = MailStatus.ContentReceived;

@@ -37,6 +37,16 @@ namespace NorneFen.Network
         }
 
         /// <summary>
+        /// Every reply refreshes the users' values, so a rebuilt friend list shows them.
+        /// </summary>
+        public override bool OnReceive(RequestPacketBase<FriendDataRequest, FriendDataResponse> request, ResponsePacketBase<FriendDataRequest, FriendDataResponse> response)
+        {
+            if (response.packetData.errorCode == 0 && response.packetData.Friends != null && SNSManager.instance)
+                SNSManager.instance.ApplyFriendData(response.packetData.Friends);
+            return true;
+        }
+
+        /// <summary>
         /// keys: comma list ("MaxScore,MaxStage"); an unknown id answers UNKNOWN_USER.
         /// </summary>
         public void RequestFriendData(string[] userIds, string keys, Action<FriendDataRequest, FriendDataResponse> onResponse)
