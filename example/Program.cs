@@ -11,6 +11,7 @@ public class Program
     const BindingFlags AnyMember = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
 
     static readonly Assembly[] Assemblies = { typeof(AlvaraHelper).Assembly, typeof(GameObject).Assembly };
+    static bool sBuilding;
     static readonly Dictionary<string, GameObject> Roots = new Dictionary<string, GameObject>();
 
     public static void Main()
@@ -42,12 +43,20 @@ public class Program
 
     /// <summary>
     /// new and set build the scene and run no frame, so Start sees the fields set (as after a scene load);
-    /// send, gui and show run one frame, wait runs frames for that long.
+    /// the next other command first runs the frame that starts it. send, gui and show then run one frame,
+    /// wait runs frames for that long.
     /// </summary>
     static void Execute(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string rest = After(After(line));
+        if (words[0] == "new" || words[0] == "set")
+            sBuilding = true;
+        else if (sBuilding)
+        {
+            sBuilding = false;
+            Player.Frame();
+        }
         switch (words[0])
         {
             case "new": New(words); return;

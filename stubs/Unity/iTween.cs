@@ -24,7 +24,7 @@ public class iTween : MonoBehaviour
 
     Hashtable mArgs;
     float mElapsed;
-    bool mStarted;
+    bool mBegun;
 
     public static Hashtable Hash(params object[] args)
     {
@@ -48,7 +48,7 @@ public class iTween : MonoBehaviour
         target.transform.localScale = (Vector3)tween.mArgs["scale"];
         tween.from = target.transform.localScale;
         tween.to = current;
-        tween.mStarted = true;
+        tween.mBegun = true;
     }
 
     static iTween Launch(GameObject target, Hashtable args, string type)
@@ -95,10 +95,10 @@ public class iTween : MonoBehaviour
         mElapsed += Time.deltaTime;
         if (mElapsed < delay)
             return;
-        if (!mStarted)
+        if (!mBegun)
         {
             BeginMove();
-            mStarted = true;
+            mBegun = true;
         }
         float t = time > 0f ? Mathf.Clamp01((mElapsed - delay) / time) : 1f;
         Vector3 value = from + (to - from) * Ease(easeType, t);
