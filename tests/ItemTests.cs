@@ -49,7 +49,8 @@ namespace Tests
 
         static UIDlgPurchaseButton[] OpenShop(string itemId)
         {
-            UIDlgPurchaseItem shop = TestScene.AddDialogPrefab<UIDlgPurchaseItem>(DialogType.PurchaseCoin);
+            UIDlgPurchaseItem shop = TestScene.AddDialogPrefab<UIDlgPurchaseItem>(null);
+            items.purchaseItemDialog = shop.gameObject;
             shop.gameObject.AddComponent<UICamera>();
             shop.purchaseButton = Add<UIDlgPurchaseButton>(shop.gameObject, "Row");
             GameObject row = shop.purchaseButton.gameObject;

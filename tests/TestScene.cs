@@ -5,7 +5,7 @@
 //   T TestScene.AddDialogPrefab<T>(DialogType type) where T : UIDialogBase
 //       an inactive prefab "<T>Prefab" with component T (plus title/text labels, a close button object, an inactive
 //       button template "Button" with a UILabel child under "Buttons" when T is a UIDlgCommon), set on the
-//       UIManager for that type; returns the prefab's T (set more fields on it before opening).
+//       UIManager for that type (none when null); returns the prefab's T (set more fields on it before opening).
 //   GameObject TestScene.Child(GameObject parent, string name)  a new child object.
 using NorneFen;
 using NorneFen.UI;
@@ -29,7 +29,7 @@ namespace Tests
             return manager;
         }
 
-        public static T AddDialogPrefab<T>(DialogType type) where T : UIDialogBase
+        public static T AddDialogPrefab<T>(DialogType? type) where T : UIDialogBase
         {
             GameObject prefab = new GameObject(typeof(T).Name + "Prefab");
             prefab.SetActive(false);
@@ -48,7 +48,7 @@ namespace Tests
                 common.buttonParent = buttons.transform;
             }
             string field = type.ToString();
-            typeof(PopStarArcade.UIManager).GetField(char.ToLower(field[0]) + field.Substring(1) + "Dialog")
+            if (type != null) typeof(PopStarArcade.UIManager).GetField(char.ToLower(field[0]) + field.Substring(1) + "Dialog")
                 .SetValue(PopStarArcade.UIManager.instance, prefab);
             return dialog;
         }

@@ -13,6 +13,9 @@ namespace PopStarArcade
     /// </summary>
     public class ItemManager : ManagerBase<ItemManager>
     {
+        /// <summary>The purchase dialog (a UIDlgItem) that OpenPurchaseItem opens for an item.</summary>
+        public GameObject purchaseItemDialog;
+
         private Dictionary<string, ItemEntry> mItems = new Dictionary<string, ItemEntry>();
 
         public IEnumerable<ItemEntry> items { get { return mItems.Values; } }
@@ -79,11 +82,11 @@ namespace PopStarArcade
         }
 
         /// <summary>
-        /// Opens the purchase dialog (the PurchaseCoin slot) for the item; a UIDlgItem there gets the item.
+        /// Opens the purchase dialog for the item.
         /// </summary>
         public void OpenPurchaseItem(ItemInstance item)
         {
-            UIDlgItem dlg = UIManager.instance.OpenDialog<UIDialogBase>(DialogType.PurchaseCoin) as UIDlgItem;
+            UIDlgItem dlg = UIManager.instance.OpenDialog<UIDlgItem>(purchaseItemDialog);
             if (dlg)
             {
                 dlg.itemTemplate = mItems[item.itemId].itemTemplate;

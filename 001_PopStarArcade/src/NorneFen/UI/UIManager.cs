@@ -75,7 +75,7 @@ namespace NorneFen.UI
         /// <summary>
         /// Copies the dialog prefab under the UI root, activates it and returns its T.
         /// </summary>
-        protected T OpenDialog<T>(GameObject prefab) where T : UIDialogBase
+        public T OpenDialog<T>(GameObject prefab) where T : UIDialogBase
         {
             GameObject go = Instantiate<GameObject>(prefab);
             go.transform.parent = uiRoot ? uiRoot.transform : transform;
