@@ -85,6 +85,7 @@ namespace NorneFen.UI
 
             UIDialogButton button = global::Util.Generic.Instantiate(template);
             if (buttonParent) button.transform.parent = buttonParent;
+            button.name = label.Substring(label.LastIndexOf('/') + 1);
             button.GetComponentInChildren<UILabel>(true).text = Localize(label);
             button.closeDialog = closeDialog;
             if (onClick != null) button.onClick.Add(onClick);
