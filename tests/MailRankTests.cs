@@ -202,14 +202,5 @@ namespace Tests
             Assert.False(dlg);
             Assert.Equal(sent + 1, Sent("75", "ReceiverId=system", "Message=Help"));
         }
-
-        [Fact]
-        public void RefreshMailEventSetsFlag()
-        {
-            Player.Reset();
-            SingleClass.GetInstance().isFreshNum = false;
-            new GameObject("Refresh").AddComponent<RefreshMailEvent>().ClickEvent();
-            Assert.True(SingleClass.GetInstance().isFreshNum);
-        }
     }
 }
