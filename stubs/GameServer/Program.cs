@@ -184,13 +184,6 @@ public static class Server
                     user["Diamonds"] = diamonds -= count;
                 r["Diamonds"] = diamonds;
                 break;
-            case 107: // BillingType: the product that sells the item
-                JsonNode product = data["products"][f["ItemId"] ?? ""];
-                if (product == null)
-                    r["errorCode"] = 1;
-                else
-                    r["ProductId"] = product.DeepClone();
-                break;
             case 111: // GetVersion
                 r["Version"] = data["version"].DeepClone();
                 break;

@@ -30,7 +30,6 @@ namespace NorneFen.Network
             new PHDeleteMail();
             new PHLogCount();
             new PHDiamondCount();
-            new PHBillingType();
             new PHUploadPurchaseStar();
             new PHGetVersion();
         }
