@@ -8,7 +8,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInOutCirc, easeOutBack,
+        linear, easeInQuad, easeOutQuad, easeInOutCirc,
     }
 
     public string type;
@@ -121,13 +121,9 @@ public class iTween : MonoBehaviour
         {
             case EaseType.easeInQuad: return t * t;
             case EaseType.easeOutQuad: return t * (2f - t);
-            case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
             case EaseType.easeInOutCirc:
                 return t < 0.5f ? (1f - (float)Math.Sqrt(1f - 4f * t * t)) / 2f
                                 : ((float)Math.Sqrt(1f - (2f * t - 2f) * (2f * t - 2f)) + 1f) / 2f;
-            case EaseType.easeOutBack:
-                float s = 1.70158f, u = t - 1f;
-                return u * u * ((s + 1f) * u + s) + 1f;
             default: return t;
         }
     }

@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 

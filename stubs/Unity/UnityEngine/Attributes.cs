@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine
 {
     public sealed class HideInInspector : Attribute { }
-    public sealed class SerializeField : Attribute { }
 
     public sealed class RequireComponent : Attribute
     {

@@ -284,7 +284,6 @@ namespace UnityEngine
         }
 
         internal static void CancelInvoke(MonoBehaviour owner) { sInvokes.RemoveAll(t => t.owner == (object)owner); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return sInvokes.Exists(t => t.owner == (object)owner && t.method == method); }
 
         // ---- Destroy ----
 

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine's Transform: local values, parent/children (rotation is not applied).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> mChildren = new List<Transform>();
         Transform mParent;
@@ -40,8 +39,6 @@ namespace UnityEngine
         }
 
         public void SetParent(Transform parent) { this.parent = parent; }
-        public int childCount { get { return mChildren.Count; } }
-        public Transform GetChild(int index) { return mChildren[index]; }
 
         public Transform Find(string name)
         {
@@ -54,7 +51,5 @@ namespace UnityEngine
             return t;
         }
 
-        public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.parent = null; }
-        public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
     }
 }

@@ -47,11 +47,9 @@ namespace UnityEngine
 
         internal void WaitDone() { mTask.Wait(TimeSpan.FromSeconds(10)); }
 
-        public bool isDone { get { return mTask.IsCompleted; } }
         public string error { get { WaitDone(); return mError; } }
         public byte[] bytes { get { WaitDone(); return mBytes; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture texture { get { return new Texture { name = mUrl }; } }
-        public string url { get { return mUrl; } }
     }
 }
