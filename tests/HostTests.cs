@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -11,21 +10,10 @@ namespace Tests
         public void ScriptBuildsObjectsSendsMessagesAndReportsErrors()
         {
             Player.Reset();
-            TextWriter stdout = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                Program.Run(new StringReader(
-                    "# a comment\n\nnew Saves Setting\nsend Saves Write 42\nsend Saves Read\n" +
-                    "new Dlg\nnew Dlg/Title UILabel\nset Dlg/Title.UILabel.text Hello there\nshow Dlg\n" +
-                    "send Nobody Read\nset Saves.Setting.nothing 1\n"));
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-            string text = output.ToString();
+            string text = TestScene.Output(() => Program.Run(new StringReader(
+                "# a comment\n\nnew Saves Setting\nsend Saves Write 42\nsend Saves Read\n" +
+                "new Dlg\nnew Dlg/Title UILabel\nset Dlg/Title.UILabel.text Hello there\nshow Dlg\n" +
+                "send Nobody Read\nset Saves.Setting.nothing 1\n")));
             Assert.Contains("[host] Read returned 42", text);
             Assert.Contains("Dlg/Title: Hello there", text);
             Assert.Contains("[host] error: no object Nobody", text);

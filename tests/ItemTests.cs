@@ -145,10 +145,7 @@ namespace Tests
             new GameObject("SNS").AddComponent<SNSManager>();
             GameObject go = new GameObject("Exchange");
             go.SetActive(false);
-            UIDlgExchangeCode dlg = go.AddComponent<UIDlgExchangeCode>();
-            dlg.labelTitle = Add<UILabel>(go, "Title");
-            dlg.inputCode = Add<UILabel>(go, "Input");
-            dlg.tipsLabel = Add<UILabel>(go, "Tips");
+            UIDlgExchangeCode dlg = TestScene.Fill(go.AddComponent<UIDlgExchangeCode>());
             go.SetActive(true);
             Assert.Equal(LocalizationManager.instance.Get("Dialog/ExchangeCode/Title"), dlg.labelTitle.text);
             dlg.inputCode.text = "";

@@ -44,11 +44,6 @@ namespace Tests
             return starter;
         }
 
-        static UIDlgCommon OpenDialog(string title)
-        {
-            return System.Array.Find(UnityEngine.Object.FindObjectsOfType<UIDlgCommon>(), d => d.title == title);
-        }
-
         static void Click(UIDialogBase dlg, int button)
         {
             dlg.GetComponentsInChildren<UIDialogButton>()[button].OnClick();
@@ -79,15 +74,16 @@ namespace Tests
         }
 
         [Fact]
-        public void PlayWeChatWithMustUpdateOpensNoticeInstead()
+        public void PlayQQOrWeChatWithMustUpdateOpensNoticeInstead()
         {
             Title title = MakeTitle("1.1");
             Player.Wait(0.2f);
             Assert.Equal(VersionState.VS_MUST_UPDATE, VersionManager.instance.State);
+            title.PlayQQ();
             title.PlayWeChat();
             Player.Wait(0.2f);
             Assert.False(LoginManager.instance.isLoggedIn);
-            Assert.NotNull(OpenDialog("Dialog/Update/Title"));
+            Assert.NotNull(TestScene.Dialog("Dialog/Update/Title"));
         }
 
         [Fact]
@@ -95,13 +91,13 @@ namespace Tests
         {
             Title title = MakeTitle();
             title.ConfirmPlayWeChat();
-            UIDlgCommon dlg = OpenDialog("Word/Tip");
+            UIDlgCommon dlg = TestScene.Dialog("Word/Tip");
             Click(dlg, 1);
             Player.Frame();
             Assert.False(dlg || LoginManager.instance.isLoggedIn);
 
             title.ConfirmPlayWeChat();
-            dlg = OpenDialog("Word/Tip");
+            dlg = TestScene.Dialog("Word/Tip");
             Click(dlg, 0);
             Player.Wait(0.2f);
             Assert.True(!dlg && SNSManager.instance.snsType == "WeChat");
@@ -117,7 +113,7 @@ namespace Tests
             Assert.True(LoginManager.instance.isLoggedIn);
             GameObject.Find("AlvaraHelper").SendMessage("NotInstallApplicationCallBack", "WeChat");
             Assert.True(!LoginManager.instance.isLoggedIn && SNSManager.instance.isDummy);
-            Assert.NotNull(OpenDialog("Dialog/Error/WeChatInstall/Title"));
+            Assert.NotNull(TestScene.Dialog("Dialog/Error/WeChatInstall/Title"));
 
             LoginManager.instance.Login("Single");
             AlvaraHelper.ReturnTitleScenesCallBack("");
@@ -157,14 +153,7 @@ namespace Tests
             game.AddComponent<StageLogic>();
             game.AddComponent<PSALogic>().gameGrid = game.AddComponent<GameGrid>();
             Player.Frame();
-            UIDlgOption dlg = new GameObject("Option").AddComponent<UIDlgOption>();
-            foreach (System.Reflection.FieldInfo f in typeof(UIDlgOption).GetFields())
-            {
-                if (f.FieldType == typeof(UIToggle))
-                    f.SetValue(dlg, TestScene.Child(dlg.gameObject, f.Name).AddComponent<UIToggle>());
-                else if (f.FieldType == typeof(UILabel) && f.DeclaringType == typeof(UIDlgOption))
-                    f.SetValue(dlg, TestScene.Child(dlg.gameObject, f.Name).AddComponent<UILabel>());
-            }
+            UIDlgOption dlg = TestScene.Fill(new GameObject("Option").AddComponent<UIDlgOption>());
             Player.Frame();
             return dlg;
         }
@@ -186,6 +175,9 @@ namespace Tests
             dlg.toggleOneClick.value = true;
             dlg.OnClickOnce();
             Assert.True(!PSALogic.bDoubleClick && PlayerPrefs.GetInt("IsSingleClick") == 0);
+            dlg.toggleDoubleClick.value = true;
+            dlg.OnClickDouble();
+            Assert.True(PSALogic.bDoubleClick && PlayerPrefs.GetInt("IsSingleClick") == 1);
             dlg.toggleQLow.value = true;
             dlg.OnQualityLow();
             Assert.Equal(2, PerfManager.instance.optionLevel);
@@ -206,7 +198,7 @@ namespace Tests
             play.stage = 3;
             play.SaveData(true);
             dlg.OnGiveup();
-            Click(OpenDialog(""), 1);
+            Click(TestScene.Dialog(""), 1);
             Player.Frame();
             Assert.False(play.hasData || dlg);
             Assert.Equal(StageLogicStatus.GameResult, StageLogic.instance.status);

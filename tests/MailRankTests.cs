@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using NorneFen;
 using NorneFen.Mail;
 using NorneFen.SNS.Msg;
@@ -30,26 +29,13 @@ namespace Tests
             Player.Wait(0.2f);
         }
 
-        // Each unset object field declared by T gets a child object, as in a prefab.
-        static T Fill<T>(T c) where T : Component
-        {
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-            {
-                if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
-                GameObject go = TestScene.Child(c.gameObject, f.Name);
-                f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
-            }
-            return c;
-        }
-
         static GameObject Prefab<T>() where T : Component
         {
             GameObject go = new GameObject(typeof(T).Name);
             go.SetActive(false);
-            return Fill(go.AddComponent<T>()).gameObject;
+            return TestScene.Fill(go.AddComponent<T>()).gameObject;
         }
 
-        static UIDlgCommon Dialog(string key) { return Object.FindObjectsOfType<UIDlgCommon>().FirstOrDefault(d => d.text == key || d.title == key); }
         static bool Shown(string text) { return Object.FindObjectsOfType<UIDlgCommon>().Any(d => d.labelText.text.Contains(text)); }
         static UIDialogButton[] Buttons(Component dlg) { return dlg.GetComponentsInChildren<UIDialogButton>(); }
         static int Sent(string packet, params string[] texts) { lock (Server.log) return Server.log.Count(l => l.StartsWith("packet=" + packet + " ") && texts.All(l.Contains)); }
@@ -94,7 +80,7 @@ namespace Tests
             Assert.True(MailManager.instance.RefreshMails());
             Assert.False(MailManager.instance.RefreshMails());
             Player.Wait(0.2f);
-            Fill(TestScene.AddDialogPrefab<UIDlgReadMail>(DialogType.ExitGame));
+            TestScene.Fill(TestScene.AddDialogPrefab<UIDlgReadMail>(DialogType.ExitGame));
             UIDlgReadMail dlg = UIManager.instance.OpenDialog<UIDlgReadMail>(DialogType.ExitGame);
             dlg.mailData = MailManager.instance.mailDatas["m1"];
             Assert.Equal("Customer Service", dlg.labelSender.text);
@@ -152,25 +138,21 @@ namespace Tests
 
             MailManager.instance.SendMail("u1002", "heart");
             Player.Wait(0.2f);
-            System.IO.TextWriter stdout = Console.Out, java = new System.IO.StringWriter();
-            Console.SetOut(java);
-            try { Buttons(Dialog("Message/SendHeartSuccess"))[1].OnClick(); }
-            finally { Console.SetOut(stdout); }
-            Assert.Contains("[java] SendToFriends(u1002)", java.ToString());
+            Assert.Contains("[java] SendToFriends(u1002)", TestScene.Output(() => Buttons(TestScene.Dialog("Message/SendHeartSuccess"))[1].OnClick()));
             MailManager.instance.SendMail("nobody", "heart");
             Player.Wait(0.2f);
             Assert.True(Shown("Could not send the heart: Unknown user nobody"));
 
             Application.internetReachability = NetworkReachability.NotReachable;
             rank.InviteOnClick();
-            Assert.NotNull(Dialog("Dialog/Error/NoticeList/Title"));
+            Assert.NotNull(TestScene.Dialog("Dialog/Error/NoticeList/Title"));
         }
 
         [Fact]
         public void BoastSwapsUsersAndChangeRankCloses()
         {
             Setup();
-            UIDlgBoast boast = Fill(new GameObject("Boast").AddComponent<UIDlgBoast>());
+            UIDlgBoast boast = TestScene.Fill(new GameObject("Boast").AddComponent<UIDlgBoast>());
             boast.objectOther.localPosition = new Vector3(100, 0, 0);
             boast.otherUser = SNSManager.instance.GetFriend("u1002");
             Player.Frame();
@@ -190,8 +172,8 @@ namespace Tests
         {
             Setup();
             int sent = Sent("75", "ReceiverId=system", "Message=Help");
-            Fill(TestScene.AddDialogPrefab<UIDlgNewMail>(DialogType.NewMail));
-            Fill(new GameObject("Option").AddComponent<UIDlgOption>()).OnClickCS();
+            TestScene.Fill(TestScene.AddDialogPrefab<UIDlgNewMail>(DialogType.NewMail));
+            TestScene.Fill(new GameObject("Option").AddComponent<UIDlgOption>()).OnClickCS();
             UIDlgNewMail dlg = Object.FindObjectOfType<UIDlgNewMail>();
             Assert.Equal("system", dlg.recipient.id);
             dlg.OnClickSend();

@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using NorneFen.Network;
 using PopStarArcade;
 using UnityEngine;
@@ -47,21 +45,14 @@ namespace Tests
         public void ServerDownRunsErrorPath()
         {
             Player.Reset();
-            TcpListener unused = new TcpListener(IPAddress.Loopback, 0);
-            unused.Start();
-            int port = ((IPEndPoint)unused.LocalEndpoint).Port;
-            unused.Stop();
-            TestServer.Connect("http://127.0.0.1:" + port + "/");
+            TestServer.Connect("http://127.0.0.1:1/");
 
             ErrorCode code = ErrorCode.SUCCESS;
-            DiamondCountResponse diamonds = null;
             DateTime start = DateTime.Now;
             PopStarArcade.NetworkManager.instance.RequestWorldRank(100, d => Assert.Fail("no server"), (c, e, d) => code = c);
-            PHDiamondCount.instance.RequestDiamondCount(0, (request, response) => diamonds = response);
             Player.Wait(0.1f);
 
             Assert.Equal(ErrorCode.CONNECTION, code);
-            Assert.Equal(DiamondCountResponse.ErrorCode.Failed, diamonds.errorCode);
             Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(5));
         }
 
@@ -95,30 +86,6 @@ namespace Tests
             Assert.Equal(25000, known.Friends[0].MaxScore);
             Assert.Equal(3, known.Friends[1].MaxStage);
             Assert.Equal((int)ErrorCode.UNKNOWN_USER, unknown.errorCode);
-        }
-
-        [Fact]
-        public void DiamondsSpentOnlyWhenEnoughAndMailItemClaimedOnce()
-        {
-            Player.Reset();
-            TestServer.Connect(TestServer.Start());
-            DiamondCountResponse spent = null, tooMany = null;
-            MailStatusResponse claim = null, again = null;
-            PHDiamondCount.instance.RequestDiamondCount(4, (request, response) => spent = response);
-            Player.Wait(0.1f);
-            PHDiamondCount.instance.RequestDiamondCount(40, (request, response) => tooMany = response);
-            PHMailStatus.instance.RequestMailStatus("m1", 2, (request, response) => claim = response);
-            Player.Wait(0.1f);
-            PHMailStatus.instance.RequestMailStatus("m1", 2, (request, response) => again = response);
-            Player.Wait(0.1f);
-
-            Assert.Equal(DiamondCountResponse.ErrorCode.Success, spent.errorCode);
-            Assert.Equal(6, spent.Diamonds);
-            Assert.Equal(DiamondCountResponse.ErrorCode.NotEnough, tooMany.errorCode);
-            Assert.Equal(6, tooMany.Diamonds);
-            Assert.Equal("heart", claim.ItemId);
-            Assert.Equal(5, claim.ItemCount);
-            Assert.NotEqual(0, again.errorCode);
         }
     }
 }

@@ -9,28 +9,6 @@ namespace Tests
 {
     public class OfferWallTests
     {
-        [DllImport("libc")] static extern int dup(int fd);
-        [DllImport("libc")] static extern int dup2(int fd, int fd2);
-        [DllImport("libc")] static extern int close(int fd);
-
-        // What the C stand-in and the Java stand-in print during the action.
-        static string Output(Action action)
-        {
-            string path = Path.GetTempFileName();
-            TextWriter stdout = Console.Out;
-            StringWriter managed = new StringWriter();
-            stdout.Flush();
-            int saved = dup(1);
-            using (FileStream file = new FileStream(path, FileMode.Create))
-            {
-                dup2((int)file.SafeFileHandle.DangerousGetHandle(), 1);
-                Console.SetOut(managed);
-                try { action(); }
-                finally { dup2(saved, 1); close(saved); Console.SetOut(stdout); }
-            }
-            return File.ReadAllText(path) + managed;
-        }
-
         static int Count(string text)
         {
             return Player.log.FindAll(l => l.Contains(text)).Count;
@@ -62,7 +40,7 @@ namespace Tests
             Player.Reset();
             File.WriteAllText(FileData.SaveDataPath(FileData.FILE_SAVEDATA), "12");
             GameObject go = null;
-            string native = Output(() => go = Walls("1-duomeng,dianru,limei,youmi,wanpu"));
+            string native = TestScene.Output(() => go = Walls("1-duomeng,dianru,limei,youmi,wanpu"));
             Assert.Equal("12", FileData.coinstring);
             Assert.Contains("InitializeImmob(YOUR_LIMEI_ADWALL_AD_ID, OfferWall, (null), AdWall)", native);
             Assert.True(DMOfferWallManagerUnity.isActive && DianRuManagerUnity.isActive && LimeiManagerUnity.isActive
@@ -81,7 +59,7 @@ namespace Tests
         {
             Player.Reset();
             Walls("1-duomeng,dianru,limei,youmi,wanpu");
-            string native = Output(() =>
+            string native = TestScene.Output(() =>
             {
                 for (int i = 0; i < 5; i++)
                 {
@@ -105,7 +83,7 @@ namespace Tests
             go.SendMessage("didReceiveGetScoreResult", "5");
             go.SendMessage("didReceiveSpendScoreResult", "true");
             Assert.Equal("45", FileData.coinstring);
-            string native = Output(() => go.SendMessage("ImmobViewQueryScore", "7,x"));
+            string native = TestScene.Output(() => go.SendMessage("ImmobViewQueryScore", "7,x"));
             Assert.Contains("ImmobScoreSubstract(7, YOUR_LIMEI_ADWALL_AD_ID, (null), AdWall)", native);
             go.SendMessage("ImmobViewReduceScore", "0,x");
             Assert.Equal("45", FileData.coinstring);
@@ -125,7 +103,7 @@ namespace Tests
             FileData.coinstring = "9";
             GetCion cion = new GameObject("GetCion").AddComponent<GetCion>();
             cion.offerwallCionNum = new GameObject("Label").AddComponent<UILabel>();
-            string native = Output(() => Player.Frame());
+            string native = TestScene.Output(() => Player.Frame());
             Assert.Equal("9", cion.offerwallCionNum.text);
             Assert.Contains("ImmobScoreQuery(YOUR_LIMEI_ADWALL_AD_ID, (null), AdWall)", native);
             Assert.Equal(1, Count("getPointsAction"));
@@ -146,7 +124,7 @@ namespace Tests
             Player.Frame();
             foreach (string caption in new[] { "show Offer", "show PopAd", "getPoints", "Points +10", "Points -10" })
                 Player.PressGui(caption);
-            string native = Output(() => Player.Frame());
+            string native = TestScene.Output(() => Player.Frame());
             Assert.Contains("_offerShow()\n[native] _popShow()\n[native] _getPoints()\n[native] _awardPoints(10)\n[native] _spendPoints(10)", native);
             GameObject go = Walls(null);
             go.AddComponent<DemoScript>();
@@ -157,7 +135,7 @@ namespace Tests
             Assert.False(go.GetComponent<DianRuManagerUnity>().enabled || go.GetComponent<YouMiManagerUnity>().enabled);
             Player.Wait(2);
             Assert.Equal(0, Count("---------openBaner"));
-            native = Output(() => { go.SendMessage("openBaner"); Player.Wait(0.2f); });
+            native = TestScene.Output(() => { go.SendMessage("openBaner"); Player.Wait(0.2f); });
             Assert.Contains("_showBanner()\n[native] _closeBanner()\n[native] _showBanner()", native);
         }
 
@@ -171,7 +149,7 @@ namespace Tests
             Assert.True(AlvaraHelper.u3DBillboardIsOn && AlvaraHelper.u3dIsBillboardPage && AlvaraHelper.u3dBillboardCallBack);
             go.SendMessage("U3DISBillboardCallBack", "2");
             Assert.True(AlvaraHelper.u3DBillboardIsOn && !AlvaraHelper.u3dIsBillboardPage);
-            string java = Output(() =>
+            string java = TestScene.Output(() =>
             {
                 AlvaraHelper.U3DBillboardRequest();
                 Player.Frame();

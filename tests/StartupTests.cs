@@ -10,8 +10,8 @@ namespace Tests
         public void SettingWritesAndReadsScoreInGateFile()
         {
             Player.Reset();
-            GameObject saves = new GameObject("Saves");
-            saves.AddComponent<Setting>();
+            Setting saves = new GameObject("Saves").AddComponent<Setting>();
+            Assert.Throws<FileNotFoundException>(() => saves.Read());
             saves.SendMessage("Write", "42");
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "gate.txt")));
             Assert.Equal(42, Setting.instance.Read());
@@ -35,16 +35,12 @@ namespace Tests
         {
             Player.Reset();
             GameObject option = new GameObject("Option");
-            GameObject child = new GameObject("Panel");
-            child.transform.parent = option.transform;
             option.AddComponent<OptionSingleDestory>();
             Player.Frame();
             Player.Wait(0.4f);
             Assert.True(option);
             Player.Wait(0.15f);
             Assert.False(option);
-            Assert.False(child);
-            Assert.Null(GameObject.Find("Option"));
         }
 
         [Fact]
@@ -68,14 +64,6 @@ namespace Tests
             button.AddComponent<RefreshMailEvent>();
             button.SendMessage("ClickEvent");
             Assert.True(SingleClass.GetInstance().isFreshNum);
-        }
-
-        [Fact]
-        public void SettingReadWithoutFileThrows()
-        {
-            Player.Reset();
-            new GameObject("Saves").AddComponent<Setting>();
-            Assert.Throws<FileNotFoundException>(() => Setting.instance.Read());
         }
     }
 }

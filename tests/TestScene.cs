@@ -7,10 +7,19 @@
 //       button template "Button" with a UILabel child under "Buttons" when T is a UIDlgCommon), set on the
 //       UIManager for that type (none when null); returns the prefab's T (set more fields on it before opening).
 //   GameObject TestScene.Child(GameObject parent, string name)  a new child object.
+//   T TestScene.Fill(T c)  each unset object field declared by T gets a child object, as in a prefab.
+//   UIDlgCommon TestScene.Dialog(string key)  the open UIDlgCommon with that text or title key.
+//   string TestScene.Output(Action action)  what the C and Java stand-ins print during the action.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using NorneFen;
 using NorneFen.UI;
 using PopStarArcade;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
@@ -58,6 +67,40 @@ namespace Tests
             GameObject go = new GameObject(name);
             go.transform.parent = parent.transform;
             return go;
+        }
+
+        public static T Fill<T>(T c) where T : Component
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                if (f.GetValue(c) != null || !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
+                GameObject go = Child(c.gameObject, f.Name);
+                f.SetValue(c, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
+            }
+            return c;
+        }
+
+        public static UIDlgCommon Dialog(string key) { return Object.FindObjectsOfType<UIDlgCommon>().FirstOrDefault(d => d.text == key || d.title == key); }
+
+        [DllImport("libc")] static extern int dup(int fd);
+        [DllImport("libc")] static extern int dup2(int fd, int fd2);
+        [DllImport("libc")] static extern int close(int fd);
+
+        public static string Output(Action action)
+        {
+            string path = Path.GetTempFileName();
+            TextWriter stdout = Console.Out;
+            StringWriter managed = new StringWriter();
+            stdout.Flush();
+            int saved = dup(1);
+            using (FileStream file = new FileStream(path, FileMode.Create))
+            {
+                dup2((int)file.SafeFileHandle.DangerousGetHandle(), 1);
+                Console.SetOut(managed);
+                try { action(); }
+                finally { dup2(saved, 1); close(saved); Console.SetOut(stdout); }
+            }
+            return File.ReadAllText(path) + managed;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace NorneFen
 {
     /// <summary>
     /// Texts by key, read from Resources/strings.txt: one "key=value" a line, '#' starts a
-    /// comment line, "\n" in a value is a line break.
+    /// comment line.
     /// </summary>
     public class LocalizationManager : ManagerBase<LocalizationManager>
     {
@@ -28,11 +28,6 @@ namespace NorneFen
         {
             mStrings = new Dictionary<string, string>();
             TextAsset asset = Resources.Load<TextAsset>("strings");
-            if (!asset)
-            {
-                Debug.LogWarning("LocalizationManager: Resources/strings.txt not found");
-                return;
-            }
             foreach (string line in asset.text.Split('\n'))
             {
                 string entry = line.Trim();
@@ -41,7 +36,7 @@ namespace NorneFen
                 {
                     continue;
                 }
-                mStrings[entry.Substring(0, split).Trim()] = entry.Substring(split + 1).Trim().Replace("\\n", "\n");
+                mStrings[entry.Substring(0, split).Trim()] = entry.Substring(split + 1).Trim();
             }
         }
     }

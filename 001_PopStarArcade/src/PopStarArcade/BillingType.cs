@@ -4,7 +4,6 @@ namespace PopStarArcade
 {
     public class BillingTypeRequest : PacketDataBase
     {
-        public string ItemId;
     }
 
     public class BillingTypeResponse : ResponsePacketDataBase

@@ -87,11 +87,8 @@ namespace PopStarArcade
         public void OpenPurchaseItem(ItemInstance item)
         {
             UIDlgItem dlg = UIManager.instance.OpenDialog<UIDlgItem>(purchaseItemDialog);
-            if (dlg)
-            {
-                dlg.itemTemplate = mItems[item.itemId].itemTemplate;
-                dlg.itemInstance = item;
-            }
+            dlg.itemTemplate = mItems[item.itemId].itemTemplate;
+            dlg.itemInstance = item;
         }
 
         /// <summary>

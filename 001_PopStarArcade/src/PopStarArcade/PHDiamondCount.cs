@@ -13,16 +13,14 @@ namespace PopStarArcade
         public enum ErrorCode
         {
             Success,
-            NotEnough,
             Failed,
         }
 
         public new ErrorCode errorCode;
-        public int Diamonds;
     }
 
     /// <summary>
-    /// Spends Count of the user's diamonds on the server (0 only asks); the reply has the diamonds left.
+    /// Spends Count of the user's diamonds on the server (0 only asks).
     /// </summary>
     public class PHDiamondCount : PacketHandler<DiamondCountRequest, DiamondCountResponse>
     {

@@ -11,12 +11,7 @@ namespace PopStarArcade
         UploadUseItemRequest = 103,
         UploadUseItemResponse = 104,
         DiamondCountRequest = 105,
-        DiamondCountResponse = 106,
-        BillingTypeRequest = 107,
-        BillingTypeResponse = 108,
         UploadPurchaseStarRequest = 109,
-        UploadPurchaseStarResponse = 110,
         GetVersionRequest = 111,
-        GetVersionResponse = 112,
     }
 }

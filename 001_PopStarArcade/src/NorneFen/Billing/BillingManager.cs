@@ -1,4 +1,3 @@
-using UnityEngine;
 using PopStarArcade;
 
 namespace NorneFen.Billing
@@ -21,7 +20,6 @@ namespace NorneFen.Billing
                     }
                 }
             }
-            Debug.LogWarning("BillingManager: no item sells " + productId);
         }
     }
 }

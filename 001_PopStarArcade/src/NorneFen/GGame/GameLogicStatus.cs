@@ -3,7 +3,6 @@ namespace NorneFen.GGame
     public enum GameLogicStatus
     {
         Ready,
-        Playing,
-        Finished
+        Playing
     }
 }

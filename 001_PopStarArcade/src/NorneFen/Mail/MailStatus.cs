@@ -6,7 +6,6 @@ namespace NorneFen.Mail
     public enum MailStatus
     {
         New = 0,
-        Read = 1,
         ContentReceived = 2,
     }
 }

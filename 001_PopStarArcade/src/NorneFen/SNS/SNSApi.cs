@@ -29,14 +29,7 @@ namespace NorneFen.SNS
 
         public void InitUserInfo(string userInfo)
         {
-            UserInfo info = null;
-            try
-            {
-                info = JsonSerializer.Deserialize<UserInfo>(userInfo ?? string.Empty, Options);
-            }
-            catch (JsonException)
-            {
-            }
+            UserInfo info = JsonSerializer.Deserialize<UserInfo>(userInfo, Options);
             if (info == null || string.IsNullOrEmpty(info.id))
             {
                 Debug.LogError("SNSApi.InitUserInfo: no user in " + userInfo);

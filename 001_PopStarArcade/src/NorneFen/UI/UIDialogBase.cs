@@ -73,7 +73,7 @@ namespace NorneFen.UI
 
         /// <summary>
         /// Tells the views under this dialog that a value changed: every other component below
-        /// it with a [DataObservable] field or property of that name gets the value.
+        /// it with a [DataObservable] field of that name gets the value.
         /// </summary>
         public void UpdateData(string name, object value)
         {
@@ -87,11 +87,6 @@ namespace NorneFen.UI
                 if (field != null && field.IsDefined(typeof(DataObservableAttribute), true))
                 {
                     field.SetValue(view, value);
-                }
-                PropertyInfo property = view.GetType().GetProperty(name);
-                if (property != null && property.CanWrite && property.IsDefined(typeof(DataObservableAttribute), true))
-                {
-                    property.SetValue(view, value, null);
                 }
             }
         }
