@@ -11,6 +11,8 @@ public class Program
     const BindingFlags AnyMember = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
 
     static readonly Assembly[] Assemblies = { typeof(AlvaraHelper).Assembly, typeof(GameObject).Assembly };
+    /// <summary>Purchases are granted only on the billing stand-in's answer, which stays unpaid.</summary>
+    static readonly HashSet<string> BillingAnswers = new HashSet<string> { "U3dPayInfoCallBack", "PurchaseCallBack", "OnProductPurchased" };
     static bool sBuilding;
     static readonly Dictionary<string, GameObject> Roots = new Dictionary<string, GameObject>();
 
@@ -129,6 +131,8 @@ public class Program
     /// </summary>
     static void Send(GameObject go, string method, string arg)
     {
+        if (BillingAnswers.Contains(method))
+            throw new Exception(method + " is the billing SDK's answer; only the billing stand-in sends it");
         foreach (Component component in go.GetComponents<Component>())
         {
             for (Type t = component.GetType(); t != null; t = t.BaseType)
