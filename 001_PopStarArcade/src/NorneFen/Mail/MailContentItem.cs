@@ -8,14 +8,13 @@ namespace NorneFen.Mail
         public string message;
         public ItemTemplateBase itemTemplate;
         public int itemCount;
-        public bool received;
 
         /// <summary>
-        /// An attached item that has not been claimed yet.
+        /// An attached item (whether it was claimed is the mail's status).
         /// </summary>
         public override bool receivable
         {
-            get { return itemTemplate && itemCount > 0 && !received; }
+            get { return itemTemplate && itemCount > 0; }
         }
 
         public override bool hasMessage

@@ -56,7 +56,6 @@ namespace NorneFen.Mail
                 content.message = entry.Message;
                 content.itemTemplate = string.IsNullOrEmpty(entry.ItemId) ? null : ItemManager.instance.GetTemplate(entry.ItemId);
                 content.itemCount = entry.ItemCount;
-                content.received = mail.status == MailStatus.ContentReceived;
                 mail.content = content;
 
                 mailDatas[mail.guid] = mail;
@@ -81,10 +80,7 @@ namespace NorneFen.Mail
                     if (template)
                         ItemManager.instance.AddItem(template, response.ItemCount);
                     if (mailDatas.TryGetValue(guid, out mail))
-                    {
                         mail.status = MailStatus.ContentReceived;
-                        ((MailContentItem)mail.content).received = true;
-                    }
                 }
                 onReceiveContent.Invoke(request, response);
             });
@@ -97,7 +93,7 @@ namespace NorneFen.Mail
         {
             foreach (MailData mail in mailDatas.Values)
             {
-                if (mail.content.receivable)
+                if (mail.status != MailStatus.ContentReceived && mail.content.receivable)
                     ReceiveContent(mail.guid);
             }
         }
