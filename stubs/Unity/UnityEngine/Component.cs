@@ -43,6 +43,6 @@ namespace UnityEngine
         }
 
         public void StopAllCoroutines() { Player.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time); }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string method;
-            public float at, rate;
+            public float at;
         }
 
         public static bool quitRequested;
@@ -83,9 +83,8 @@ namespace UnityEngine
             foreach (Timer t in sInvokes.ToArray())
             {
                 if (!sInvokes.Contains(t) || Time.time < t.at - 1e-4f) continue;
-                if (t.rate < 0f) sInvokes.Remove(t);
-                else t.at += t.rate;
-                if (!t.owner) { sInvokes.Remove(t); continue; }
+                sInvokes.Remove(t);
+                if (!t.owner) continue;
                 if (!Send(t.owner, t.method)) Debug.Log("Trying to Invoke method: " + t.owner.GetType().Name + "." + t.method + " couldn't be called.");
             }
 
@@ -278,9 +277,9 @@ namespace UnityEngine
             foreach (Coroutine co in sCoroutines.ToArray()) if (co.mOwner == (object)owner) Stop(co);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            sInvokes.Add(new Timer { owner = owner, method = method, at = Time.time + time, rate = rate });
+            sInvokes.Add(new Timer { owner = owner, method = method, at = Time.time + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner) { sInvokes.RemoveAll(t => t.owner == (object)owner); }
