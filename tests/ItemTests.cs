@@ -85,8 +85,8 @@ namespace Tests
             Player.Frame();
             Assert.Equal(5, coins.itemCount);
             JavaSide.PayNextPurchase();
-            rows[0].OnClick();
-            Player.Frame();
+            UIDlgPurchaseCoin.isGiftBag = false;
+            Assert.Contains("[java] U3dEventStatistics(在商城中购买30金币成功)", TestScene.Output(() => { rows[0].OnClick(); Player.Frame(); }));
             Assert.Equal(35, coins.itemCount);
 
             shop.OnClickPurchaseSNS();

@@ -479,22 +479,22 @@ public class AlvaraHelper : MonoBehaviour
 		}else {
 			switch(infoPay)
 			{
-			case "1|com.popstar2.psaitem.coin.1":
+			case "0|com.popstar2.psaitem.coin.1":
 				U3DEventCount("在商城中购买30金币成功");
 				break;
-			case "1|com.popstar2.psaitem.coin.2":
+			case "0|com.popstar2.psaitem.coin.2":
 				U3DEventCount("在商城中购买66金币成功");
 				break;
-			case "1|com.popstar2.psaitem.coin.3":
+			case "0|com.popstar2.psaitem.coin.3":
 				U3DEventCount("在商城中购买108金币成功");
 				break;
-			case "1|com.popstar2.psaitem.coin.4":
+			case "0|com.popstar2.psaitem.coin.4":
 				U3DEventCount("在商城中购买195金币成功");
 				break;
-			case "1|com.popstar2.psaitem.coin.5":
+			case "0|com.popstar2.psaitem.coin.5":
 				U3DEventCount("在商城中购买420金币成功");
 				break;
-			case "1|com.popstar2.psaitem.coin.6":
+			case "0|com.popstar2.psaitem.coin.6":
 				U3DEventCount("在商城中购买675金币成功");
 				break;
 			default:
