@@ -193,10 +193,16 @@ namespace Tests
             game.AddComponent<NorneFen.Version.VersionManager>();
             Title title = game.AddComponent<Title>();
             title.loginStarterSingle = game.AddComponent<LoginStarter>();
+            title.loginStarterQQ = game.AddComponent<LoginStarter>();
+            title.loginStarterQQ.loginType = LoginStarter.QQ;
             Player.Frame();
             Assert.False(EscapeInput.isExit);
-            title.PlaySingle();
+            title.PlayQQ();
             DestroySubMenuPanel panel = new GameObject("SubMenu").AddComponent<DestroySubMenuPanel>();
+            Player.Frame();
+            Assert.True(panel);
+            title.PlaySingle();
+            panel = new GameObject("SubMenu").AddComponent<DestroySubMenuPanel>();
             Player.Frame();
             Assert.False(panel);
 
