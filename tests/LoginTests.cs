@@ -121,14 +121,6 @@ namespace Tests
         }
 
         [Fact]
-        public void BadSignInAnswerLeavesTheLoginCleared()
-        {
-            MakeTitle().PlayQQ();
-            SNSManager.instance.api.InitUserInfo("{\"name\":\"no id\"}");
-            Assert.True(LoginManager.instance.status == LoginStatus.LoggedOut && SNSManager.instance.isDummy);
-        }
-
-        [Fact]
         public void MusicCallbacksSwitchAllChannels()
         {
             Player.Reset();

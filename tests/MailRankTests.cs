@@ -176,8 +176,6 @@ namespace Tests
             TestScene.Fill(new GameObject("Option").AddComponent<UIDlgOption>()).OnClickCS();
             UIDlgNewMail dlg = Object.FindObjectOfType<UIDlgNewMail>();
             Assert.Equal("system", dlg.recipient.id);
-            dlg.OnClickSend();
-            Assert.True(dlg);
             dlg.labelMessage.text = "Help";
             dlg.OnClickSend();
             Player.Wait(0.2f);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text.Json;
-using UnityEngine;
 
 namespace NorneFen.SNS
 {
@@ -30,14 +29,6 @@ namespace NorneFen.SNS
         public void InitUserInfo(string userInfo)
         {
             UserInfo info = JsonSerializer.Deserialize<UserInfo>(userInfo, Options);
-            if (info == null || string.IsNullOrEmpty(info.id))
-            {
-                Debug.LogError("SNSApi.InitUserInfo: no user in " + userInfo);
-                if (LoginManager.instance)
-                    LoginManager.instance.ClearLogin();
-                return;
-            }
-
             List<SNSUser> friends = new List<SNSUser>();
             foreach (UserInfo friend in info.friends ?? new UserInfo[0])
                 friends.Add(new SNSUser(friend.id, friend.name, friend.picture));

@@ -15,10 +15,6 @@ namespace NorneFen.SNS.Msg
 
         public void OnClickSend()
         {
-            // An empty mail is not sent; the dialog stays open.
-            if (string.IsNullOrEmpty(labelMessage.text))
-                return;
-
             ManagerBase<MailManager>.instance.SendMail(recipient.id, labelMessage.text);
             CloseDialog();
         }
