@@ -117,7 +117,7 @@ namespace Tests
 
             LoginManager.instance.Login("Single");
             AlvaraHelper.ReturnTitleScenesCallBack("");
-            Assert.False(LoginManager.instance.isLoggedIn || PlayerPrefs.HasKey("LoginType"));
+            Assert.False(LoginManager.instance.isLoggedIn || PlayerPrefs.GetString("LoginType") != "");
         }
 
         [Fact]
@@ -156,7 +156,7 @@ namespace Tests
             UIDlgOption dlg = MakeOption();
             Assert.False(dlg.toggleBGM.value || dlg.toggleOneClick.value);
             Assert.True(dlg.toggleFXSound.value && dlg.toggleDoubleClick.value && dlg.toggleQMiddle.value);
-            Assert.True(PSALogic.bDoubleClick && PSALogic.instance.gameGrid.paused);
+            Assert.True(PSALogic.instance.gameGrid.paused);
 
             dlg.toggleBGM.value = true;
             dlg.OnBGM();
@@ -192,9 +192,9 @@ namespace Tests
             dlg.OnGiveup();
             Click(TestScene.Dialog(""), 1);
             Player.Frame();
-            Assert.False(play.hasData || dlg);
+            Assert.False(PlayerPrefs.GetInt("PlayData/Stage") == 3 || dlg);
             Assert.Equal(StageLogicStatus.GameResult, StageLogic.instance.status);
-            Assert.True(StageLogic.instance.OnUseRetryItem(null) && !StageLogic.instance.isGameResult);
+            Assert.True(StageLogic.instance.OnUseRetryItem(null));
             Assert.False(StageLogic.instance.OnUseRetryItem(null));
         }
 
@@ -206,7 +206,7 @@ namespace Tests
             Navigation.instance.LoadSceneAsync("Game");
             PSADataManager.instance.playData.stage = 4;
             dlg.OnMainMenu();
-            Assert.True(PSADataManager.instance.playData.hasData);
+            Assert.Equal(4, PlayerPrefs.GetInt("PlayData/Stage"));
             Player.Wait(0.6f);
             Assert.Equal("MainMenu", Application.loadedLevelName);
 

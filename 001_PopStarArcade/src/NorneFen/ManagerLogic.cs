@@ -15,11 +15,6 @@ namespace NorneFen
         public void EnterStatus(S status)
         {
             mStatus = status;
-            OnEnterStatus(status);
-        }
-
-        protected virtual void OnEnterStatus(S status)
-        {
         }
     }
 }

@@ -1,4 +1,3 @@
-using UnityEngine;
 using NorneFen;
 using NorneFen.GGame;
 using PopStarArcade.UI;
@@ -14,12 +13,6 @@ namespace PopStarArcade
         public static bool bDoubleClick;
 
         public GameGrid gameGrid;
-
-        protected override void Awake()
-        {
-            base.Awake();
-            bDoubleClick = PlayerPrefs.GetInt("IsSingleClick") == 1;
-        }
 
         void Start()
         {

@@ -13,11 +13,6 @@ namespace PopStarArcade
         public int stage = PlayerPrefs.GetInt(KeyStage);
         public int score = PlayerPrefs.GetInt(KeyScore);
 
-        public bool hasData
-        {
-            get { return PlayerPrefs.HasKey(KeyStage); }
-        }
-
         public void SaveData(bool immediate)
         {
             PlayerPrefs.SetInt(KeyStage, stage);

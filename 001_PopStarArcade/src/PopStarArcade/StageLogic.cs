@@ -9,12 +9,6 @@ namespace PopStarArcade
     {
         public bool isGameResult;
 
-        protected override void OnEnterStatus(StageLogicStatus status)
-        {
-            base.OnEnterStatus(status);
-            isGameResult = status == StageLogicStatus.GameResult;
-        }
-
         /// <summary>
         /// Resumes a lost stage; false when the stage is not over.
         /// </summary>

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { int v; return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Set(key, value); }
         public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void Save()
         {
