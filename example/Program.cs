@@ -220,13 +220,6 @@ public class Program
                 array.SetValue(Parse(items[i], type.GetElementType()), i);
             return array;
         }
-        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-        {
-            IList list = (IList)Activator.CreateInstance(type);
-            foreach (string item in items)
-                list.Add(Parse(item, type.GetGenericArguments()[0]));
-            return list;
-        }
         return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 

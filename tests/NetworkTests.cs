@@ -82,7 +82,6 @@ namespace Tests
             Player.Wait(0.1f);
 
             Assert.Equal(0, known.errorCode);
-            Assert.Equal("Alice", known.Friends[0].Name);
             Assert.Equal(25000, known.Friends[0].MaxScore);
             Assert.Equal(3, known.Friends[1].MaxStage);
             Assert.Equal((int)ErrorCode.UNKNOWN_USER, unknown.errorCode);

@@ -107,7 +107,7 @@ public static class Server
 
     static string Error(int code, string error)
     {
-        return new JsonObject { ["packet"] = 999, ["errorCode"] = code, ["errorString"] = error }.ToJsonString();
+        return new JsonObject { ["errorCode"] = code, ["errorString"] = error }.ToJsonString();
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public static class Server
         JsonArray mails = data["mails"][uid].AsArray();
         JsonNode mail = mails.FirstOrDefault(m => (string)m["Guid"] == f["Guid"]);
         int packet = int.Parse(f["packet"] ?? "0");
-        JsonObject r = new JsonObject { ["packet"] = packet + 1, ["errorCode"] = 0 };
+        JsonObject r = new JsonObject { ["errorCode"] = 0 };
         switch (packet)
         {
             case 11: // RequestFriendData: the requested keys of each user
@@ -134,7 +134,7 @@ public static class Server
                 {
                     if (!users.ContainsKey(id))
                         return Error(3, "Unknown user " + id);
-                    JsonObject values = new JsonObject { ["UserId"] = id, ["Name"] = users[id]["Name"].DeepClone() };
+                    JsonObject values = new JsonObject { ["UserId"] = id };
                     foreach (string key in (f["Keys"] ?? "").Split(','))
                         if (users[id][key] != null) values[key] = users[id][key].DeepClone();
                     friends.Add(values);
@@ -154,8 +154,6 @@ public static class Server
                     r["ItemCount"] = mail["ItemCount"].DeepClone();
                 }
                 mail["Status"] = status;
-                r["Guid"] = f["Guid"];
-                r["Status"] = status;
                 break;
             case 75: // SendMail: lands in the receiver's box
                 if (!users.ContainsKey(f["ReceiverId"]))
@@ -181,8 +179,7 @@ public static class Server
                 if (count > diamonds)
                     r["errorCode"] = 1;
                 else
-                    user["Diamonds"] = diamonds -= count;
-                r["Diamonds"] = diamonds;
+                    user["Diamonds"] = diamonds - count;
                 break;
             case 111: // GetVersion
                 r["Version"] = data["version"].DeepClone();

@@ -1,5 +1,5 @@
 // Stands in for the iTween library: Hash, MoveTo and ScaleFrom. Each call adds an iTween component that moves
-// or scales its object over "time" seconds (after "delay"), then sends "oncomplete" and removes itself.
+// or scales its object over "time" seconds, then sends "oncomplete" and removes itself.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -13,14 +13,11 @@ public class iTween : MonoBehaviour
 
     public string type;
     public float time = 1f;
-    public float delay;
     public bool isLocal;
     public EaseType easeType = EaseType.easeOutQuad;
     public Vector3 from;
     public Vector3 to;
     public string onComplete;
-    public GameObject onCompleteTarget;
-    public object onCompleteParams;
 
     Hashtable mArgs;
     float mElapsed;
@@ -34,7 +31,7 @@ public class iTween : MonoBehaviour
         return hash;
     }
 
-    /// <summary>Moves to "position" (a Vector3 or Transform) or to the given "x"/"y"/"z"; "islocal" moves in local space.</summary>
+    /// <summary>Moves to "position"; "islocal" moves in local space.</summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
         Launch(target, args, "move");
@@ -53,12 +50,6 @@ public class iTween : MonoBehaviour
 
     static iTween Launch(GameObject target, Hashtable args, string type)
     {
-        // A new tween of a kind stops the running one of that kind, as in iTween.
-        foreach (iTween running in target.GetComponents<iTween>())
-        {
-            if (running.type == type)
-                Destroy(running);
-        }
         Hashtable hash = new Hashtable();
         foreach (DictionaryEntry e in args)
             hash[e.Key.ToString().ToLowerInvariant()] = e.Value;
@@ -66,41 +57,28 @@ public class iTween : MonoBehaviour
         tween.type = type;
         tween.mArgs = hash;
         if (hash.ContainsKey("time")) tween.time = Convert.ToSingle(hash["time"]);
-        if (hash.ContainsKey("delay")) tween.delay = Convert.ToSingle(hash["delay"]);
         if (hash.ContainsKey("islocal")) tween.isLocal = (bool)hash["islocal"];
         if (hash.ContainsKey("easetype"))
             tween.easeType = hash["easetype"] is EaseType ? (EaseType)hash["easetype"] : (EaseType)Enum.Parse(typeof(EaseType), hash["easetype"].ToString(), true);
         tween.onComplete = hash["oncomplete"] as string;
-        tween.onCompleteTarget = hash["oncompletetarget"] as GameObject;
-        tween.onCompleteParams = hash["oncompleteparams"];
         return tween;
     }
 
     void BeginMove()
     {
         from = isLocal ? transform.localPosition : transform.position;
-        to = from;
-        object position = mArgs["position"];
-        if (position is Transform)
-            to = isLocal ? ((Transform)position).localPosition : ((Transform)position).position;
-        else if (position is Vector3)
-            to = (Vector3)position;
-        if (mArgs.ContainsKey("x")) to.x = Convert.ToSingle(mArgs["x"]);
-        if (mArgs.ContainsKey("y")) to.y = Convert.ToSingle(mArgs["y"]);
-        if (mArgs.ContainsKey("z")) to.z = Convert.ToSingle(mArgs["z"]);
+        to = (Vector3)mArgs["position"];
     }
 
     void Update()
     {
         mElapsed += Time.deltaTime;
-        if (mElapsed < delay)
-            return;
         if (!mBegun)
         {
             BeginMove();
             mBegun = true;
         }
-        float t = time > 0f ? Mathf.Clamp01((mElapsed - delay) / time) : 1f;
+        float t = time > 0f ? Mathf.Clamp01(mElapsed / time) : 1f;
         Vector3 value = from + (to - from) * Ease(easeType, t);
         if (type == "scale")
             transform.localScale = value;
@@ -112,7 +90,7 @@ public class iTween : MonoBehaviour
             return;
         Destroy(this);
         if (!string.IsNullOrEmpty(onComplete))
-            (onCompleteTarget ? onCompleteTarget : gameObject).SendMessage(onComplete, onCompleteParams);
+            SendMessage(onComplete);
     }
 
     static float Ease(EaseType ease, float t)

@@ -18,7 +18,7 @@ namespace NorneFen
         public T Instantiate<T>(T original) where T : Object
         {
             GameObject source = GameObjectOf(original);
-            mReturned.RemoveAll(go => !go);
+            mReturned.RemoveAll(delegate(GameObject go) { return !go; });
             foreach (GameObject go in mReturned)
             {
                 GameObject from;

@@ -69,7 +69,7 @@ namespace PopStarArcade
                 data.errorDelegates.Add(onError);
             }
 
-            PHWorldRank.instance.RequestWorldRank(score, (request, response) =>
+            PHWorldRank.instance.RequestWorldRank(score, delegate(WorldRankRequest request, WorldRankResponse response)
             {
                 if (response.errorCode == 0) OnResponseWorldRank(score, response.Rank, response.Count);
                 else data.InvokeErrorDelegates((ErrorCode)response.errorCode, response.errorString);

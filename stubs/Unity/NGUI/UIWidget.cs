@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIWidget (with UIRect's anchors): a plain data holder for colour, size and anchor.
+// Stands in for NGUI's UIWidget (with UIRect's anchors): a plain data holder for colour and size; it keeps no anchors.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -6,17 +6,9 @@ public class UIWidget : MonoBehaviour
     public Color color = Color.white;
     public int width = 100;
     public int height = 100;
-    public Transform anchor;
-
-    public float alpha
-    {
-        get { return color.a; }
-        set { color = new Color(color.r, color.g, color.b, value); }
-    }
 
     public void SetAnchor(Transform t)
     {
-        anchor = t;
     }
 
     /// <summary>NGUI re-reads the anchor offsets here; the stand-in keeps no offsets.</summary>

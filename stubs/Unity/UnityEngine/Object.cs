@@ -31,7 +31,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj) Player.ScheduleDestroy(obj, t); }
-        internal Object ShallowCopy() { Object copy = (Object)MemberwiseClone(); copy.mDestroyed = false; return copy; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Player.Clone(original); }
 

@@ -74,7 +74,7 @@ namespace UnityEngine
             {
                 if (co.mDone) continue;
                 if (!co.mOwner || !co.mOwner.gameObject.activeInHierarchy) { Stop(co); continue; }
-                if (sFrame <= co.mYieldFrame || Time.time < co.mResumeAt - 1e-4f || (co.mWaitFor != null && !co.mWaitFor.mDone)) continue;
+                if (sFrame <= co.mYieldFrame || Time.time < co.mResumeAt - 1e-4f) continue;
                 if (co.mWww != null) co.mWww.WaitDone();
                 Step(co);
                 if (co.mDone) sCoroutines.Remove(co);
@@ -246,24 +246,14 @@ namespace UnityEngine
         static void Step(Coroutine co)
         {
             co.mWww = null;
-            co.mWaitFor = null;
             co.mResumeAt = 0f;
             co.mYieldFrame = sFrame;
-            while (co.mStack.Count > 0)
-            {
-                IEnumerator top = co.mStack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); break; }
-                if (!more) { co.mStack.Pop(); continue; }
-                object current = top.Current;
-                if (current is IEnumerator inner) { co.mStack.Push(inner); continue; }
-                if (current is WaitForSeconds wait) co.mResumeAt = Time.time + wait.mSeconds;
-                else if (current is WWW www) co.mWww = www;
-                else if (current is Coroutine other) co.mWaitFor = other;
-                return;
-            }
-            co.mDone = true;
+            try { co.mDone = !co.mRoutine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); co.mDone = true; }
+            if (co.mDone) return;
+            object current = co.mRoutine.Current;
+            if (current is WaitForSeconds wait) co.mResumeAt = Time.time + wait.mSeconds;
+            else if (current is WWW www) co.mWww = www;
         }
 
         static void Stop(Coroutine co)
@@ -315,7 +305,6 @@ namespace UnityEngine
                 Forget(c);
                 c.gameObject.mComponents.Remove(c);
             }
-            else if (!(obj is Transform)) obj.mDestroyed = true;
         }
 
         static void Forget(Component c)
@@ -332,13 +321,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original)
         {
-            GameObject source = original is Component comp ? comp.gameObject : original as GameObject;
-            if (source == null)
-            {
-                Object copy = original.ShallowCopy();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original is Component comp ? comp.gameObject : (GameObject)original;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             sCloning = true;
             try { CopyTree(source, null, map); }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's YieldInstruction, WaitForSeconds and Coroutine (run by Player).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -15,13 +14,12 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour mOwner;
-        internal readonly Stack<IEnumerator> mStack = new Stack<IEnumerator>();
+        internal readonly IEnumerator mRoutine;
         internal float mResumeAt;
         internal int mYieldFrame;
         internal WWW mWww;
-        internal Coroutine mWaitFor;
         internal bool mDone;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { mOwner = owner; mStack.Push(routine); }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { mOwner = owner; mRoutine = routine; }
     }
 }

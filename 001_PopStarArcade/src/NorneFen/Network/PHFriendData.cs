@@ -14,7 +14,6 @@ namespace NorneFen.Network
     public class FriendValues
     {
         public string UserId;
-        public string Name;
         public long MaxScore;
         public long MaxStage;
     }

@@ -10,8 +10,6 @@ namespace NorneFen.Network
 
     public class MailStatusResponse : ResponsePacketDataBase
     {
-        public string Guid;
-        public int Status;
         public string ItemId;
         public int ItemCount;
     }
