@@ -136,6 +136,16 @@ namespace Tests
             Assert.Equal(requests + 1, Sent("11"));
             Assert.Equal(0f, cam.localPosition.y);
 
+            // A failed refresh lets the camera spring back too.
+            NorneFen.Network.ClientNVP client = GameObject.Find("Network").GetComponent<NorneFen.Network.ClientNVP>();
+            string url = client.serverAddress;
+            client.serverAddress = "http://127.0.0.1:1/";
+            cam.localPosition = new Vector3(0, 120, 0);
+            rank.draggableCamera.SendMessage("OnPress", false);
+            Player.Wait(1f);
+            Assert.Equal(0f, cam.localPosition.y);
+            client.serverAddress = url;
+
             MailManager.instance.SendMail("u1002", "heart");
             Player.Wait(0.2f);
             Assert.Contains("[java] SendToFriends(u1002)", TestScene.Output(() => Buttons(TestScene.Dialog("Message/SendHeartSuccess"))[1].OnClick()));

@@ -79,19 +79,19 @@ namespace Tests
             go.SendMessage("offerWallDidFinishCheckPointWithTotalPoint", "100,20");
             foreach (string status in new[] { "1,40,20", "2,40,20", "0,40,20" })
                 go.SendMessage("offerWallDidFinishConsumePointWithStatusCode", status);
-            Assert.Equal("40", FileData.coinstring);
+            Assert.Equal("20", FileData.coinstring);
             go.SendMessage("didReceiveGetScoreResult", "5");
             go.SendMessage("didReceiveSpendScoreResult", "true");
-            Assert.Equal("45", FileData.coinstring);
+            Assert.Equal("25", FileData.coinstring);
             string native = TestScene.Output(() => go.SendMessage("ImmobViewQueryScore", "7,x"));
             Assert.Contains("ImmobScoreSubstract(7, YOUR_LIMEI_ADWALL_AD_ID, (null), AdWall)", native);
             go.SendMessage("ImmobViewReduceScore", "0,x");
-            Assert.Equal("45", FileData.coinstring);
+            Assert.Equal("25", FileData.coinstring);
             go.SendMessage("ImmobViewReduceScore", "1,x");
             go.SendMessage("updatePoints", "points:5");
             FileData.coinstring = "0";
             FileData.loadFile();
-            Assert.Equal("57", FileData.coinstring);
+            Assert.Equal("37", FileData.coinstring);
         }
 
         [Fact]

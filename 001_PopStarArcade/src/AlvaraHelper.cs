@@ -90,8 +90,8 @@ public class AlvaraHelper : MonoBehaviour
 	{
 		try
 		{
-			AndroidJavaClass jcarsdk = new AndroidJavaClass(SDK_JAVA_CLASS);
-			return jcarsdk.CallStatic<string>(funcName, obj);
+			using (AndroidJavaClass jcarsdk = new AndroidJavaClass(SDK_JAVA_CLASS))
+				return jcarsdk.CallStatic<string>(funcName, obj);
 		}
 		catch (Exception e)
 		{
@@ -608,8 +608,8 @@ public class AlvaraHelper : MonoBehaviour
 		
 		try 
 		{
-			AndroidJavaClass jcarsdk = new AndroidJavaClass(SDK_JAVA_CLASS );
-			jcarsdk.CallStatic(funcName, obj);
+			using (AndroidJavaClass jcarsdk = new AndroidJavaClass(SDK_JAVA_CLASS ))
+				jcarsdk.CallStatic(funcName, obj);
 		} catch (System.Exception e) {
 			Logger.LogError("XXXXXXX Call Android: " + e.Message);
 		}

@@ -91,7 +91,7 @@ public class DMOfferWallManagerUnity : MonoBehaviour {
         switch (state)
         {
             case 1:
-                cionnum = totalPoint;
+                cionnum = consumed;
                 ConsumeWithPoint(cionnum);
 			FileData.coinstring = ((int.Parse(FileData.coinstring))+cionnum).ToString();
 			FileData.saveFile();

@@ -32,8 +32,15 @@ public class Setting: MonoBehaviour
 	{
 		FileStream FS = new FileStream(strPath, FileMode.Open);
 		BinaryReader Rtr = new BinaryReader(FS);
-		int Dif = Rtr.ReadInt32();
-		Rtr.Close();
+		int Dif;
+		try
+		{
+			Dif = Rtr.ReadInt32();
+		}
+		finally
+		{
+			Rtr.Close();
+		}
 		return Dif;
 	}
 }

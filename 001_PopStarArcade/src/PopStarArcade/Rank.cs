@@ -111,6 +111,10 @@ namespace PopStarArcade
                 ClearList();
                 OnLoggedIn();
             }
+            else
+            {
+                mIsRefreshing = false;
+            }
         }
 
         protected override void OnSortedList()

@@ -61,7 +61,7 @@ namespace PopStarArcade
                 {
                     UIGridItemData item1 = GetItemData(i);
                     UIGridItemData item2 = GetItemData(i + 1);
-                    if (item1 == null || item2 == null)
+                    if (item1 == null || item2 == null || !item1.gridItem || !item2.gridItem)
                         break;
 
                     ReplaceItems(item1, item2, false, 10);
@@ -100,7 +100,7 @@ namespace PopStarArcade
                     }
                     else
                     {
-                        yield return new WaitForSeconds(moveDelayCurve.Evaluate(1f - (newRank - 2 - i) / rankDiff));
+                        yield return new WaitForSeconds(moveDelayCurve.Evaluate(1f - (i - newRank) / rankDiff));
                     }
                 }
             }

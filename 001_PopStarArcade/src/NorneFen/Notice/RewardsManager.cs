@@ -55,7 +55,7 @@ namespace NorneFen.Notice
 		}
         /// <summary>
         /// Stores a record only when no entry already has this noticeId, keeping ids unique in the
-        /// list.
+        /// list; otherwise returns the stored entry.
         /// </summary>
         public RewardsData AddRewardsData (string noticeId)
         {
@@ -64,6 +64,7 @@ namespace NorneFen.Notice
 			for (int i = 0; i < rewardsList.Count; i++) {
 				if (noticeId == rewardsList [i].noticeId) {
 					isNoticeId = true;
+					rewardsData = rewardsList [i];
 					break;
 				}
 			}
@@ -96,7 +97,7 @@ namespace NorneFen.Notice
             WWW www = new WWW (requestRewardsURL, form);
             yield return www;
 
-            if (www.isDone == false)
+            if (www.error != null)
             {
                 Logger.LogError("RewardsManager.ProcessRequestRewards() error !!! ");
                 www.Dispose();
