@@ -1,5 +1,5 @@
 /* Stands in for the iOS ad SDKs linked into the player (Immob, the offer-wall plugin, Waps): every
-   DllImport("__Internal") of 002_part. Each call is printed; ad callbacks are sent by the host, as the SDK would. */
+   DllImport("__Internal") of the game. Each call is printed; ad callbacks are sent by the host, as the SDK would. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
