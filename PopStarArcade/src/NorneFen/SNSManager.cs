@@ -90,7 +90,7 @@ namespace NorneFen
         /// </summary>
         public void RequestFriendData(string[] userIds, Action done)
         {
-            if (!ManagerBase<NorneFen.Network.NetworkManager>.instance || PHFriendData.instance == null || userIds.Length == 0)
+            if (!NetworkManager.instance || PHFriendData.instance == null || userIds.Length == 0)
             {
                 if (done != null)
                     done();

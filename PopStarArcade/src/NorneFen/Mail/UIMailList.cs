@@ -21,13 +21,13 @@ namespace NorneFen.Mail
 
             // Handlers are registered before RefreshMails so a reply raised during that call still
             // reaches this list.
-            ManagerBase<MailManager>.instance.onRefreshMailData.Add(OnRefreshMailData);
-            ManagerBase<MailManager>.instance.onRefreshMailDataError.Add(OnRefreshMailDataError);
+            MailManager.instance.onRefreshMailData.Add(OnRefreshMailData);
+            MailManager.instance.onRefreshMailDataError.Add(OnRefreshMailDataError);
             // The waiting indicator is shown only when RefreshMails reports a request was started;
             // both handlers end it under the same "RefreshMail" key.
-            if (ManagerBase<MailManager>.instance.RefreshMails())
+            if (MailManager.instance.RefreshMails())
             {
-                ManagerBase<UIManager>.instance.StartWaiting("RefreshMail");
+                UIManager.instance.StartWaiting("RefreshMail");
             }
         }
 
@@ -37,16 +37,16 @@ namespace NorneFen.Mail
 
             // The manager may already be gone during teardown, so removal is skipped rather than
             // touching a missing instance.
-            if (ManagerBase<MailManager>.instance)
+            if (MailManager.instance)
             {
-                ManagerBase<MailManager>.instance.onRefreshMailData.Remove(OnRefreshMailData);
-                ManagerBase<MailManager>.instance.onRefreshMailDataError.Remove(OnRefreshMailDataError);
+                MailManager.instance.onRefreshMailData.Remove(OnRefreshMailData);
+                MailManager.instance.onRefreshMailDataError.Remove(OnRefreshMailDataError);
             }
         }
 
         void OnRefreshMailData()
         {
-            ManagerBase<UIManager>.instance.EndWaiting("RefreshMail");
+            UIManager.instance.EndWaiting("RefreshMail");
 
             // Old rows are cleared before the data list is rebuilt, since items read mailData by
             // index.
@@ -54,7 +54,7 @@ namespace NorneFen.Mail
 
             mailData.Clear();
 
-            foreach (KeyValuePair<string, MailData> data in ManagerBase<MailManager>.instance.mailDatas)
+            foreach (KeyValuePair<string, MailData> data in MailManager.instance.mailDatas)
             {
                 mailData.Add(data.Value);
             }
@@ -68,13 +68,13 @@ namespace NorneFen.Mail
 
         void OnRefreshMailDataError(ErrorCode errorCode, string error)
         {
-            ManagerBase<UIManager>.instance.EndWaiting("RefreshMail");
+            UIManager.instance.EndWaiting("RefreshMail");
 
             // With no localization key set, the error is swallowed silently after the indicator
             // closes.
             if (!String.IsNullOrEmpty(refreshErrorKey))
             {
-                var dlg = ManagerBase<UIManager>.instance.OpenErrorDialog();
+                var dlg = UIManager.instance.OpenErrorDialog();
 
                 // The localized text is a format string whose {0} receives the server error
                 // message.
@@ -84,7 +84,7 @@ namespace NorneFen.Mail
 
         public void ReceiveContentAll()
         {
-            ManagerBase<MailManager>.instance.ReceiveContentAll();
+            MailManager.instance.ReceiveContentAll();
         }
     }
 }

@@ -25,7 +25,7 @@ namespace NorneFen.Mail
             // Relies on the parent grid being a UIMailList whose list was filled before InitList.
             mailData = mList.mailData[itemData.index];
 
-            snsUser = ManagerBase<SNSManager>.instance.GetFriend(mailData.senderId);
+            snsUser = SNSManager.instance.GetFriend(mailData.senderId);
 
             // Senders who are not friends give no SNSUser; the row then has no user data.
             if (snsUser != null)
@@ -41,7 +41,7 @@ namespace NorneFen.Mail
 
         public void ReceiveContent()
         {
-            ManagerBase<MailManager>.instance.ReceiveContent(mailData.guid);
+            MailManager.instance.ReceiveContent(mailData.guid);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace NorneFen.Notice
 
 		void UpdateRRR ()
         {
-            Debug.Log ("ZZZZZZZisLoggedIn:  " + ManagerLogic <LoginManager, LoginStatus>.instance.isLoggedIn + "    isOnline:  " + ManagerLogic <LoginManager, LoginStatus>.instance.isOnline);
+            Debug.Log ("ZZZZZZZisLoggedIn:  " + LoginManager.instance.isLoggedIn + "    isOnline:  " + LoginManager.instance.isOnline);
 		}
         /// <summary>
         /// Stores a record only when no entry already has this noticeId, keeping ids unique in the
@@ -120,7 +120,7 @@ namespace NorneFen.Notice
                         string noticeId =  string.Empty;
                         if (MiniJSON.Util.ParseString (jsonObjects, "Id", ref noticeId))
                         {
-							RewardsData noticeAFData = ManagerBase <RewardsManager>.instance.AddRewardsData (noticeId);
+							RewardsData noticeAFData = RewardsManager.instance.AddRewardsData (noticeId);
 
 							if (noticeAFData != null)
                             {
@@ -186,8 +186,7 @@ namespace NorneFen.Notice
 					rewardsType [i] = colorHeart;
 				}
 				// The upper bound is exclusive for ints, so amounts run from 10 to 99.
-				int num = Random.Range (10, 100);
-				rewardsNum [i] = num;
+				rewardsNum [i] = Random.Range (10, 100);
 			}
 			isActive = true;
 			if (isActive)
@@ -198,11 +197,11 @@ namespace NorneFen.Notice
 
 		void OpenRewardsDialog ()
         {
-			UIRoot goS = null;
-			if (ManagerBase<NorneFen.UI.UIManager>.instance) {
-				goS = ManagerBase<NorneFen.UI.UIManager>.instance.uiRoot;
+			UIRoot uiRoot = null;
+			if (NorneFen.UI.UIManager.instance) {
+				uiRoot = NorneFen.UI.UIManager.instance.uiRoot;
 			} else {
-				goS = Object.FindObjectOfType(typeof(UIRoot)) as UIRoot;
+				uiRoot = Object.FindObjectOfType(typeof(UIRoot)) as UIRoot;
 			}
 			GameObject go = Instantiate(prefab) as GameObject;
 			if (go)
@@ -223,7 +222,7 @@ namespace NorneFen.Notice
 
 				// Setting parent keeps the world transform, so the prefab's local position,
 				// rotation and scale are copied back afterwards.
-				go.transform.parent = goS.transform;
+				go.transform.parent = uiRoot.transform;
 				go.transform.localPosition = prefab.transform.localPosition;
 				go.transform.localRotation = prefab.transform.localRotation;
 				go.transform.localScale = prefab.transform.localScale;

@@ -37,7 +37,7 @@ namespace NorneFen.UI
         {
             var i = 0;
             while (i < count) {
-                var clone = ManagerBase<ObjectCacheManager>.instance.Instantiate<UICloneTween>(this);
+                var clone = ObjectCacheManager.instance.Instantiate<UICloneTween>(this);
                 var widget = clone.GetComponent<UIWidget>();
                 if (widget) {
                     // Clear the anchors so the copy keeps its own position instead of being moved

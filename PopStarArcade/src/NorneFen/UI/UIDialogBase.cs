@@ -30,17 +30,17 @@ namespace NorneFen.UI
 
         protected virtual void OnDestroy()
         {
-            if (ManagerBase<UIManager>.instance)
+            if (UIManager.instance)
             {
-                ManagerBase<UIManager>.instance.RemoveDialog(this);
+                UIManager.instance.RemoveDialog(this);
             }
         }
 
         void Register()
         {
-            if (ManagerBase<UIManager>.instance)
+            if (UIManager.instance)
             {
-                ManagerBase<UIManager>.instance.AddDialog(this);
+                UIManager.instance.AddDialog(this);
             }
         }
 

@@ -16,7 +16,7 @@ namespace NorneFen.Version
 
         public void SendGetVersion()
         {
-            if (!ManagerBase<NorneFen.Network.NetworkManager>.instance || PHGetVersion.instance == null)
+            if (!NorneFen.Network.NetworkManager.instance || PHGetVersion.instance == null)
                 return;
             State = VersionState.VS_CHECKING;
             PHGetVersion.instance.RequestGetVersion(OnGetVersion);

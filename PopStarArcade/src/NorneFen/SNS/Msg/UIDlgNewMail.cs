@@ -15,7 +15,7 @@ namespace NorneFen.SNS.Msg
 
         public void OnClickSend()
         {
-            ManagerBase<MailManager>.instance.SendMail(recipient.id, labelMessage.text);
+            MailManager.instance.SendMail(recipient.id, labelMessage.text);
             CloseDialog();
         }
     }
