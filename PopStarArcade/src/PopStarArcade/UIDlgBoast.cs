@@ -74,7 +74,6 @@ namespace PopStarArcade
                 "islocal", true,
                 "easeType", easeType.ToString(),
                 "time", moveDuration));
-            iTween tween = objectSelf.GetComponent<iTween>();
             yield return null;
 
             float elapsed = 0f;

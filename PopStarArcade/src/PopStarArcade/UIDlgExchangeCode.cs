@@ -144,8 +144,8 @@ namespace PopStarArcade
         public string ReturnMD5(string s)
         {
             MD5CryptoServiceProvider md5CSP = new MD5CryptoServiceProvider();
-            byte[] md5Bytes = System.Text.Encoding.UTF8.GetBytes(s);
-            var MD5Bytes = md5CSP.ComputeHash(md5Bytes);
+            byte[] inputBytes = System.Text.Encoding.UTF8.GetBytes(s);
+            var MD5Bytes = md5CSP.ComputeHash(inputBytes);
             md5CSP.Clear();
             string MD5Msg = string.Empty;
             for (int i = 0; i < MD5Bytes.Length; i++)

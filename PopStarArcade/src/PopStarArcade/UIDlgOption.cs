@@ -45,8 +45,8 @@ public class UIDlgOption : UIDlgCommon {
 		{
 			// A stored 0 (or no stored value) means single-click mode, and 1 means double-click,
 			// matching what OnClickOnce and OnClickDouble write.
-			bool isSooClick = (PlayerPrefs.GetInt("IsSingleClick") == 0) ? true : false;
-			if(isSooClick){
+			bool isOneClick = PlayerPrefs.GetInt("IsSingleClick") == 0;
+			if(isOneClick){
 				toggleOneClick.value = true;
 			}
 			else{

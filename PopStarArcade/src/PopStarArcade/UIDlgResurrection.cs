@@ -108,7 +108,7 @@ namespace PopStarArcade
             if (UIManager.instance) _uiRoot = UIManager.instance.uiRoot;
             else _uiRoot = FindObjectOfType(typeof(UIRoot)) as UIRoot;
 
-            GameObject gameObject = Object.Instantiate(prefab) as GameObject;
+            GameObject gameObject = Object.Instantiate(prefab);
             // The video UI is parented under the UI root and copies the prefab's local transform,
             // so it keeps its authored layout.
             gameObject.transform.parent = _uiRoot.transform;
@@ -170,10 +170,10 @@ namespace PopStarArcade
                     itemInstance.itemCount--;
                     NorneFen.Network.PHLogCount.instance.RequestLogCount(itemTemplate.itemName, "UseItem", "FromDialog", 1, itemInstance.itemCount);
 
-                    if (NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog != null)
+                    if (PSADataManager.instance.gameData.gameLog != null)
                     {
-                        NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog.resurrected += 1;
-                        NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog.SaveLog(true, false);
+                        PSADataManager.instance.gameData.gameLog.resurrected += 1;
+                        PSADataManager.instance.gameData.gameLog.SaveLog(true, false);
                     }
                 }
             }
@@ -191,10 +191,10 @@ namespace PopStarArcade
                     itemInstance.itemCount--;
                     NorneFen.Network.PHLogCount.instance.RequestLogCount(itemTemplate.itemName, "UseItem", "FromDialog", 1, itemInstance.itemCount);
 
-                    if (NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog != null)
+                    if (PSADataManager.instance.gameData.gameLog != null)
                     {
-                        NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog.resurrected += 1;
-                        NorneFen.ManagerBase<PSADataManager>.instance.gameData.gameLog.SaveLog(true, false);
+                        PSADataManager.instance.gameData.gameLog.resurrected += 1;
+                        PSADataManager.instance.gameData.gameLog.SaveLog(true, false);
                     }
                 }
             }

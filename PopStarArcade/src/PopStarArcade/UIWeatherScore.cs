@@ -58,12 +58,12 @@ namespace PopStarArcade
 			yield return new WaitForSeconds(fadeDuration);
 
 			Destroy(tweenColor);
-			ManagerBase<ObjectCacheManager>.instance.Return(gameObject);
+			ObjectCacheManager.instance.Return(gameObject);
 
 
 			if(audioScore)
 			{
-				ManagerBase<SoundManager>.instance.PlaySound(audioScore, SoundType.FX, scoreVolume);
+				SoundManager.instance.PlaySound(audioScore, SoundType.FX, scoreVolume);
 			}
 			GameFXManager.instance.weatherScore += score;
 
