@@ -115,15 +115,13 @@ public class AlvaraHelper : MonoBehaviour
 	//获取机型
 	public static string GetModel()
 	{
-		string models = AndroidPluginReturnString("GetModel");
-		return models;
+		return AndroidPluginReturnString("GetModel");
 	}
 
 	//获取手机识别码
 	public static string GetDevice()
 	{
-		string device = AndroidPluginReturnString("GetDevice");
-		return device;
+		return AndroidPluginReturnString("GetDevice");
 	}
 	
 	//邀请好友
@@ -148,7 +146,7 @@ public class AlvaraHelper : MonoBehaviour
 	public static void ReturnTitleScenesCallBack(string str)
 	{
 		Debug.Log("XXXXXXXX" + str);
-		ManagerLogic<LoginManager, LoginStatus>.instance.ClearLogin();
+		LoginManager.instance.ClearLogin();
 		Logger.Log("AlvaraHelper.ReturnTitleScenesCallBack() info : " + str);
 	}
 	
@@ -176,13 +174,13 @@ public class AlvaraHelper : MonoBehaviour
 	public void GetUserInfoCallBack(string userInfo)
 	{
 		Debug.Log("GetUserInfoCallBack:" + userInfo);
-		if (ManagerLogic<SNSManager, Status>.instance != null)
+		if (SNSManager.instance != null)
 		{
 			Debug.Log("SNSManager.instance not null");	
-			if (ManagerLogic<SNSManager, Status>.instance.api != null)
+			if (SNSManager.instance.api != null)
 			{
 				Debug.Log("SNSManager.instance not null");
-				ManagerLogic<SNSManager, Status>.instance.api.InitUserInfo(userInfo);
+				SNSManager.instance.api.InitUserInfo(userInfo);
 			}
 		}
 		Debug.Log("GetUserInfoCallBack finish");
@@ -299,7 +297,7 @@ public class AlvaraHelper : MonoBehaviour
 	//微信QQ没安装弹出
 	public void NotInstallApplicationCallBack(string str)
 	{
-		ManagerLogic<LoginManager, LoginStatus>.instance.ClearLogin();
+		LoginManager.instance.ClearLogin();
 		Logger.Log("NotInstallApplicationCallBack XXXXXXX" + str);
 		if(str == "QQ")
 		{
@@ -358,7 +356,7 @@ public class AlvaraHelper : MonoBehaviour
 		UIDlgPurchaseItem dlg = FindObjectOfType<UIDlgPurchaseItem>();
 		if(dlg)
 		{
-			(dlg.GetComponent<UICamera>() as UICamera).enabled = status;
+			dlg.GetComponent<UICamera>().enabled = status;
 		}
 	}
 	
@@ -375,10 +373,10 @@ public class AlvaraHelper : MonoBehaviour
 		}else{
 			enable = true;
 		}
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.BGM, enable);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.FX, enable);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.Ambience, enable);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.UI, enable);
+		SoundManager.instance.ToggleSound(SoundType.BGM, enable);
+		SoundManager.instance.ToggleSound(SoundType.FX, enable);
+		SoundManager.instance.ToggleSound(SoundType.Ambience, enable);
+		SoundManager.instance.ToggleSound(SoundType.UI, enable);
 
 			
 		PlayerPrefs.SetInt(hasGetCMCCSound , 1);
@@ -427,8 +425,7 @@ public class AlvaraHelper : MonoBehaviour
 	
 	static public UnityEngine.Object LoadAsset(string assetName)
 	{
-		UnityEngine.Object asset = Resources.Load(assetName);
-		return asset;
+		return Resources.Load(assetName);
 	}
 	
 	//清除关卡数据
@@ -539,10 +536,10 @@ public class AlvaraHelper : MonoBehaviour
 			isMusic = true;
 			isMute = 1;
 		}
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.BGM, isMusic);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.FX, isMusic);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.Ambience, isMusic);
-		ManagerBase<SoundManager>.instance.ToggleSound(SoundType.UI, isMusic);
+		SoundManager.instance.ToggleSound(SoundType.BGM, isMusic);
+		SoundManager.instance.ToggleSound(SoundType.FX, isMusic);
+		SoundManager.instance.ToggleSound(SoundType.Ambience, isMusic);
+		SoundManager.instance.ToggleSound(SoundType.UI, isMusic);
 		PlayerPrefs.SetInt(hasGetCMCCSound , isMute );
 	}
 
@@ -550,7 +547,6 @@ public class AlvaraHelper : MonoBehaviour
 	public static void U3DEventCount(string strCmd)
 	{
 		Debug.LogWarning("AlvaraHelper-EventStatistics:   " + strCmd);
-		string[] countString = new string[]{strCmd};
 		AndroidPlugin("U3dEventStatistics", strCmd);
 	}
 	

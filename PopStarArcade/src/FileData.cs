@@ -49,7 +49,6 @@ public class FileData
 		byte[] data = System.IO.File.ReadAllBytes(path);
 		if( data == null )
 			return false;
-		StringBuilder sb = new StringBuilder(data.Length);
 		System.Text.Encoding encoding = System.Text.Encoding.UTF8;
 		coinstring = encoding.GetString(data,0,data.Length);
 		return true;

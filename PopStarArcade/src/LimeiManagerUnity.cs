@@ -52,9 +52,9 @@ public class LimeiManagerUnity : MonoBehaviour {
 		ImmobManager.ImmobScoreQuery(AdWallAdId, null, AdWall);
 	}
 
-	public void ImmobScoreSubstract(int socet)
+	public void ImmobScoreSubstract(int score)
 	{
-		ImmobManager.ImmobScoreSubstract(socet, AdWallAdId, null, AdWall);
+		ImmobManager.ImmobScoreSubstract(score, AdWallAdId, null, AdWall);
 	}
 
 	public void ImmobViewDidReceiveAd(string adunitID)

@@ -50,7 +50,7 @@ public class WapsManagerPlugin
 		// need the native library present.
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._connectInit();
+			_connectInit();
 		}
 	}
 
@@ -58,7 +58,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._closePopAd();
+			_closePopAd();
 		}
 	}
 
@@ -66,7 +66,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._adShow();
+			_adShow();
 		}
 	}
 
@@ -74,7 +74,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._popShow();
+			_popShow();
 		}
 	}
 
@@ -82,7 +82,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._offerShow();
+			_offerShow();
 		}
 	}
 
@@ -94,7 +94,7 @@ public class WapsManagerPlugin
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
 			Debug.Log("waps  ------3----getPointsAction");
-			WapsManagerPlugin._getPoints();
+			_getPoints();
 		}
 	}
 
@@ -106,7 +106,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._awardPoints(point);
+			_awardPoints(point);
 		}
 	}
 
@@ -114,7 +114,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._spendPoints(point);
+			_spendPoints(point);
 		}
 	}
 
@@ -122,7 +122,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._showBanner();
+			_showBanner();
 		}
 	}
 
@@ -130,7 +130,7 @@ public class WapsManagerPlugin
 	{
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
-			WapsManagerPlugin._closeBanner();
+			_closeBanner();
 		}
 	}
 }
